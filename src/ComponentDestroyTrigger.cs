@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ComponentDestroyTrigger : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}

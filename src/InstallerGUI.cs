@@ -1,0 +1,7 @@
+using Zenject;
+
+public class InstallerGUI : MonoInstaller {
+	public override void InstallBindings() {
+
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Panel with no behaviour of its own yet.
+/// </summary>
+public class PresenterPanelSubscription : PanelPresenter
+{
+    protected override void InitializePanel()
+    {
+    }
+
+    protected override void OnPanelDisable()
+    {
+    }
+
+    protected override void OnPanelEnable()
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using Zenject;
+
+public class SoundController {
+	private SoundSystem soundSystem;
+	
+	public SoundController(SoundSystem soundSystem) {
+		this.soundSystem = soundSystem;
+		
+		// Background ambience starts looping as soon as the container builds this.
+		this.soundSystem.PlayMusic(MusicName.BackgroundAmbience);
+	}
+}
