@@ -46,19 +46,20 @@ public class Installer : MonoInstaller, IEventListener
 		Container.Bind<Lootboxery>().AsSingle();
 		Container.Bind<Sound>().AsSingle();
 		Container.Bind<Gravity>().AsSingle();
+		Container.Bind<Raft>().AsSingle().NonLazy();
 		Container.Bind<GameTime>().AsSingle();
 		Container.Bind<Profile>().AsSingle();
 		// NonLazy services are built when the container starts, even if nothing injects them.
 		Container.Bind<AnalyticsController>().AsSingle().NonLazy();
 		Container.Bind<SaveController>().AsSingle();
 		Container.Bind<FactoryProfile>().AsSingle().NonLazy();
-		Container.Bind<MetaTimeController>().AsSingle().NonLazy();
 
 		Container.Bind<PlayerController>().FromComponentInNewPrefab(Resources.Load("Prefabs/Player")).AsSingle();
 		// NonLazy because constructing SoundController starts the background music.
 		Container.Bind<SoundController>().AsSingle().NonLazy();
 		Container.BindInterfacesAndSelfTo<GameController>().AsSingle()
 			.WithArguments(ResourceLoader, ObjectPoolSystem).NonLazy();
+		Container.Bind<MetaTimeController>().AsSingle().NonLazy();
 		Container.BindInstance(ObjectPoolSystem).AsSingle();
 		Container.BindInstance(ResourceLoader).AsSingle();
 		Container.BindInstance(ResourceLoader.ObjectLoader).AsSingle();

@@ -11,11 +11,12 @@ public class InstallerGameSettings : ScriptableObjectInstaller<InstallerGameSett
 	public Lootboxery.Settings Lootboxery;
 	public Sound.Settings Sound;
 	public Gravity.Settings Gravity;
+	public Raft.Settings Raft;
 
 	public override void InstallBindings()
 	{
 		// Binds each settings block as an instance, so services can take one in a constructor, as
 		// SoundSystem takes Sound.Settings.
-		Container.BindInstances(Health, Spin, Effects, Skin, Lootboxery, Sound, Gravity);
+		Container.BindInstances(Health, Spin, Effects, Skin, Lootboxery, Sound, Gravity, Raft);
 	}
 }

@@ -79,7 +79,7 @@ public class PresenterPanelCharacters : PanelPresenter
         // count.
         this.ObserveEveryValueChanged(_ => bank.CountCoins.Value)
             .ReplaceFirst(() => { BankLabel.text = bank.CountCoins.Value.ToString(); })
-            .Subscribe(x => { BankLabel.Tween(x, factor: 20); });
+            .Subscribe(x => { BankLabel.Tween(x, chunks: 20); });
 
         CharacterSkinIngame.gameObject.SetActive(true);
 

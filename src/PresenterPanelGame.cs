@@ -38,7 +38,7 @@ public class PresenterPanelGame : PanelPresenter
 
         _profile.Bank.CountCoins.ObserveEveryValueChanged(x => x.Value)
             .ReplaceFirst(() => { CoinsText.text = _profile.Bank.CountCoins.Value.ToString(); })
-            .Subscribe(x=> CoinsText.Tween(x,factor:20)).AddTo(Lifecycle.activeScreen);
+            .Subscribe(x=> CoinsText.Tween(x,chunks:20)).AddTo(Lifecycle.activeScreen);
     }
 
     protected override void OnPanelDisable()

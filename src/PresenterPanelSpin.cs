@@ -86,7 +86,7 @@ public class PresenterPanelSpin : PanelPresenter
             .AddTo(Lifecycle.activeScreen);
 
         profile.Bank.CountCoins.ReplaceFirst(() => { CoinsText.text = profile.Bank.CountCoins.Value.ToString(); })
-            .Subscribe(x => { CoinsText.Tween(x, factor: 20); })
+            .Subscribe(x => { CoinsText.Tween(x, chunks: 20); })
             .AddTo(Lifecycle.activeScreen);
 
         profile.Spin.CountSpin.Subscribe(x => { SpinCostText.text = string.Format("<sprite=0>{0}", profile.Spin.CurrentSpinPrice); })

@@ -1,19 +1,19 @@
 using UnityEngine;
 
 /// <summary>
-/// Unity component with only empty lifecycle methods.
+/// Panel with no behaviour of its own yet.
 /// </summary>
-public class PresenterPopupAsdFailed : MonoBehaviour
+public class PresenterPopupAsdFailed : PanelPresenter
 {
-    // Start is called before the first frame update
-    void Start()
+    protected override void InitializePanel()
     {
-        
     }
 
-    // Update is called once per frame
-    void Update()
+    protected override void OnPanelDisable()
     {
-        
+    }
+
+    protected override void OnPanelEnable()
+    {
     }
 }

@@ -1,9 +1,7 @@
 using UnityEngine;
 using Zenject;
 
-public class SoundController {
-	private SoundSystem soundSystem;
-	
+public partial class SoundController {
 	public SoundController(SoundSystem soundSystem) {
 		this.soundSystem = soundSystem;
 		

@@ -6,7 +6,7 @@ using UniRx;
 /// Maps game events to sounds and keeps the sound system's mute flags and filter in step with the
 /// profile settings and the open panel.
 /// </summary>
-public class SoundController
+public partial class SoundController
 {
     private ReactiveProperty<PanelType> currentPanel = new ReactiveProperty<PanelType>();
 

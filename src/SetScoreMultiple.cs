@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class SetScoreMultiple : MonoBehaviour
+{
+    public static SetScoreMultiple Instance;
+
+    public float Mult;
+
+    private void Awake()
+    {
+        Instance = this;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class TransformExtensions
+{
+    public static RectTransform rectTransform(this Transform transform)
+    {
+        return transform as RectTransform;
+    }
+}

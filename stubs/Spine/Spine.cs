@@ -1,0 +1,126 @@
+// Stand-in for Spine (a skeletal animation renderer): keeps the data asset, animation name, time scale and slot colors it is given; nothing is drawn.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Spine
+{
+    public class Slot
+    {
+        private Color color = Color.white;
+
+        public Slot(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; }
+
+        public void SetColor(Color color)
+        {
+            this.color = color;
+        }
+
+        public Color GetColor()
+        {
+            return color;
+        }
+    }
+
+    public class Skeleton
+    {
+        private readonly Dictionary<string, Slot> slots = new Dictionary<string, Slot>();
+
+        public Slot FindSlot(string slotName)
+        {
+            Slot slot;
+            if (!slots.TryGetValue(slotName, out slot))
+            {
+                slot = new Slot(slotName);
+                slots.Add(slotName, slot);
+            }
+            return slot;
+        }
+    }
+
+    public class AnimationState
+    {
+        public float TimeScale { get; set; } = 1f;
+    }
+}
+
+namespace Spine.Unity
+{
+    public class SkeletonDataAsset : ScriptableObject
+    {
+    }
+
+    public class SkeletonAnimation : MonoBehaviour
+    {
+        public SkeletonDataAsset skeletonDataAsset;
+
+        [SerializeField] protected string _animationName;
+
+        private Skeleton skeleton;
+        private Spine.AnimationState state;
+
+        public string AnimationName
+        {
+            get { return _animationName; }
+            set { _animationName = value; }
+        }
+
+        public Skeleton Skeleton
+        {
+            get
+            {
+                Initialize(false);
+                return skeleton;
+            }
+        }
+
+        public Spine.AnimationState AnimationState
+        {
+            get
+            {
+                Initialize(false);
+                return state;
+            }
+        }
+
+        public void Initialize(bool overwrite)
+        {
+            if (skeleton != null && !overwrite)
+            {
+                return;
+            }
+            skeleton = new Skeleton();
+            state = new Spine.AnimationState();
+        }
+    }
+
+    public class SkeletonGraphic : MaskableGraphic
+    {
+        public SkeletonDataAsset skeletonDataAsset;
+
+        private Skeleton skeleton;
+
+        public Skeleton Skeleton
+        {
+            get
+            {
+                Initialize(false);
+                return skeleton;
+            }
+        }
+
+        public void Initialize(bool overwrite)
+        {
+            if (skeleton != null && !overwrite)
+            {
+                return;
+            }
+            skeleton = new Skeleton();
+        }
+    }
+}
