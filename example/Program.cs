@@ -30,6 +30,10 @@ public static class Program
             var port = new CountryLookupServer(CountryLookupServer.ReadTable(table)).Start();
             Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
         }
+        if (int.TryParse(Environment.GetEnvironmentVariable("UNITY_RANDOM_SEED"), out var seed))
+        {
+            UnityEngine.Random.InitState(seed);
+        }
         Scenes.Register();
         SceneManager.LoadScene("Preloader");
         string line;

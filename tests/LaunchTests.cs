@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using System.IO;
+using Xunit;
+
+public class LaunchTests
+{
+    [Fact]
+    public void EuPlayerConsentsAndTheGameBoots()
+    {
+        var output = GameRun.Run("wait 3\nscreen\nclick GDPRCanvas(Clone)/Dialog/PrivacyText\nclick GDPRCanvas(Clone)/Dialog/AcceptButton\nscreen\nclick GDPRCanvas(Clone)/Dialog/OkButton\nwait 3\nscreen\n");
+
+        Assert.Contains("\"countryCode\":\"DE\"", output);
+        Assert.DoesNotContain("OkButton", output.After("screen").Split("> click")[0]);
+        Assert.Contains("[url] https://", output);
+        Assert.Contains("button Dialog/OkButton", output.After("click GDPRCanvas(Clone)/Dialog/AcceptButton"));
+        var passed = output.After("click GDPRCanvas(Clone)/Dialog/OkButton");
+        Assert.Contains("[ad] metadata gdpr.consent=true", passed);
+        Assert.Contains("[appsflyer] init", passed);
+        Assert.Contains("[screen] GUICanvas/Characters(Clone)", passed);
+    }
+
+    [Fact]
+    public void PlayerOutsideTheEuGoesOnWithoutDialogOrServices()
+    {
+        var table = Path.Combine(GameRun.NewData(), "table.json");
+        File.WriteAllText(table, "{\"127.0.0.1\":{\"country\":\"United States\",\"countryCode\":\"US\"}}");
+
+        var output = GameRun.Run("wait 6\nscreen\n", env: new Dictionary<string, string> { ["COUNTRY_TABLE"] = table });
+
+        Assert.DoesNotContain("GDPRCanvas", output);
+        Assert.Contains("[ad] metadata gdpr.consent=false", output);
+        Assert.DoesNotContain("[appsflyer] init", output);
+        Assert.Contains("[screen] GUICanvas/Characters(Clone)", output);
+    }
+
+    [Fact]
+    public void GameBootsWithMusicSessionAndFirstLocation()
+    {
+        var output = GameRun.Run(GameRun.Consent + "screen\n");
+
+        Assert.Contains("[music] Ingame", output);
+        Assert.Contains("[analytics] SessionStart SoftAmount=0", output);
+        Assert.Contains("[screen] GUICanvas/Characters(Clone)", output);
+        Assert.Contains("text Scroll/Content/CharacterSkinUI(Clone)/Name: Hipster", output);
+    }
+}
