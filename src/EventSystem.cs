@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 public abstract class GameEvent
 {
@@ -16,30 +15,25 @@ public class EventSystem
 {
     public static readonly EventSystem Default = new EventSystem();
 
-    private readonly Dictionary<Type, List<KeyValuePair<Delegate, Action<GameEvent>>>> listeners =
-        new Dictionary<Type, List<KeyValuePair<Delegate, Action<GameEvent>>>>();
+    private readonly Dictionary<Type, List<Delegate>> listeners = new Dictionary<Type, List<Delegate>>();
     private readonly List<GameEvent> queue = new List<GameEvent>();
 
     public void AddListener<T>(Action<T> listener) where T : GameEvent
     {
         if (!listeners.TryGetValue(typeof(T), out var list))
         {
-            list = new List<KeyValuePair<Delegate, Action<GameEvent>>>();
+            list = new List<Delegate>();
             listeners.Add(typeof(T), list);
         }
 
-        list.Add(new KeyValuePair<Delegate, Action<GameEvent>>(listener, e => listener((T)e)));
+        list.Add(listener);
     }
 
     public void RemoveListener<T>(Action<T> listener) where T : GameEvent
     {
         if (listeners.TryGetValue(typeof(T), out var list))
         {
-            var index = list.FindIndex(x => x.Key.Equals(listener));
-            if (index >= 0)
-            {
-                list.RemoveAt(index);
-            }
+            list.Remove(listener);
         }
     }
 
@@ -55,20 +49,11 @@ public class EventSystem
 
         foreach (var gameEvent in events)
         {
-            if (!listeners.TryGetValue(gameEvent.GetType(), out var list))
+            if (listeners.TryGetValue(gameEvent.GetType(), out var list))
             {
-                continue;
-            }
-
-            foreach (var listener in list.ToArray())
-            {
-                try
+                foreach (var listener in list.ToArray())
                 {
-                    listener.Value(gameEvent);
-                }
-                catch (Exception exception)
-                {
-                    Debug.LogException(exception);
+                    listener.DynamicInvoke(gameEvent);
                 }
             }
         }

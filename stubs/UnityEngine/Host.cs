@@ -149,7 +149,7 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Debug.LogException(e is TargetInvocationException t && t.InnerException != null ? t.InnerException : e);
+                Debug.LogException(e);
             }
         }
 

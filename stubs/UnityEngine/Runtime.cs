@@ -39,7 +39,14 @@ namespace UnityEngine
         public static void Log(object message) => Host.Print("[log] " + message);
         public static void LogWarning(object message) => Host.Print("[warning] " + message);
         public static void LogError(object message) => Host.Print("[error] " + message);
-        public static void LogException(Exception exception) => Host.Print("[error] " + exception?.GetType().Name + ": " + exception?.Message);
+        public static void LogException(Exception exception)
+        {
+            while (exception is TargetInvocationException && exception.InnerException != null)
+            {
+                exception = exception.InnerException;
+            }
+            Host.Print("[error] " + exception?.GetType().Name + ": " + exception?.Message);
+        }
     }
 
     public enum NetworkReachability
