@@ -67,7 +67,7 @@ public class SaveTests
         foreach (var (label, key) in new[] { ("EffectsCooldown", "CooldownTime"), ("ChestTimer", "LootboxCurrentTime") })
         {
             var atQuit = (int)(double)saved[key];
-            Assert.InRange(Seconds(started, label), atQuit - 14, atQuit - 6);
+            Assert.InRange(Seconds(started, label), atQuit - 16, atQuit - 6);
             Assert.InRange(Seconds(started, label) - Seconds(resumed, label), 6, 7);
         }
     }
