@@ -50,11 +50,10 @@ public class EventSystem
 
     public void Tick()
     {
-        var events = queue.ToArray();
-        queue.Clear();
-
-        foreach (var gameEvent in events)
+        while (queue.Count > 0)
         {
+            var gameEvent = queue[0];
+            queue.RemoveAt(0);
             if (!listeners.TryGetValue(gameEvent.GetType(), out var list))
             {
                 continue;

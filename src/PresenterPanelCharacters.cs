@@ -135,8 +135,8 @@ public class PresenterPanelCharacters : PanelPresenter
         CharacterSkinIngame.DisplaySkin(selectedSkin.CharacterSkeleton);
         DisplayAddittionalCurrencyButton(selectedSkin.AdditionalCurrency);
 
-        SoftButton.GetComponentInChildren<TextMeshProUGUI>().text = string.Format("<sprite=0>{0}", selectedSkin.SoftPrice);
-        HardButton.GetComponentInChildren<TextMeshProUGUI>().text = string.Format("$ {0}", selectedSkin.HardPrice);
+        SoftButton.GetComponentInChildren<TextMeshProUGUI>(true).text = string.Format("<sprite=0>{0}", selectedSkin.SoftPrice);
+        HardButton.GetComponentInChildren<TextMeshProUGUI>(true).text = string.Format("$ {0}", selectedSkin.HardPrice);
     }
 
     public void OnSoftButtonClick()
