@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using CountryLookup;
 using HedgehogTeam.EasyTouch;
+using Spine.Unity;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -139,7 +140,7 @@ public static class Program
         foreach (var root in Host.LiveObjects().Where(o => o.transform.parent == null && o.activeInHierarchy))
         {
             var panels = root.name == "GUICanvas" ? root.transform.Cast<Transform>().Select(t => t.gameObject) : new[] { root };
-            foreach (var panel in panels.Where(p => p.activeInHierarchy && p.GetComponentsInChildren<Selectable>().Length + p.GetComponentsInChildren<Graphic>().Length > 0))
+            foreach (var panel in panels.Where(p => p.activeInHierarchy && p.GetComponentsInChildren<Selectable>().Length + p.GetComponentsInChildren<Graphic>().Length + p.GetComponentsInChildren<SkeletonAnimation>().Length > 0))
             {
                 var text = new StringBuilder("[screen] " + PathOf(panel.transform, null));
                 foreach (var t in panel.GetComponentsInChildren<Transform>())
@@ -158,6 +159,16 @@ public static class Program
                     if (toggle != null)
                     {
                         text.Append("\n  toggle ").Append(at).Append(toggle.isOn ? ": on" : ": off");
+                    }
+                    var image = t.GetComponent<Image>();
+                    if (image != null && (image.sprite != null || image.color != Color.white))
+                    {
+                        text.Append("\n  image ").Append(at).Append(": ").Append(image.sprite != null ? image.sprite.name : image.color.ToString());
+                    }
+                    var skeleton = t.GetComponent<SkeletonAnimation>()?.skeletonDataAsset ?? t.GetComponent<SkeletonGraphic>()?.skeletonDataAsset;
+                    if (skeleton != null)
+                    {
+                        text.Append("\n  skeleton ").Append(at).Append(": ").Append(skeleton.name);
                     }
                 }
                 Host.Print(text.ToString());

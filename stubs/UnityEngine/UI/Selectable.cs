@@ -1,4 +1,6 @@
-// Stand-in for Unity UI (uGUI) controls: Button holds its onClick event, Toggle its isOn state and onValueChanged event.
+// Stand-in for Unity UI (uGUI) controls: Button holds its onClick event, Toggle its isOn state and onValueChanged event, a ToggleGroup keeps one of its toggles on.
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -26,6 +28,14 @@ namespace UnityEngine.UI
 
         [SerializeField] private bool m_IsOn;
 
+        [SerializeField] private ToggleGroup m_Group;
+
+        public ToggleGroup group
+        {
+            get { return m_Group; }
+            set { m_Group = value; }
+        }
+
         public bool isOn
         {
             get { return m_IsOn; }
@@ -36,8 +46,30 @@ namespace UnityEngine.UI
                     return;
                 }
                 m_IsOn = value;
+                if (m_Group != null && m_Group.isActiveAndEnabled && isActiveAndEnabled && (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff)))
+                {
+                    m_IsOn = true;
+                    m_Group.NotifyToggleOn(this);
+                }
                 onValueChanged.Invoke(m_IsOn);
             }
         }
+    }
+
+    public class ToggleGroup : MonoBehaviour
+    {
+        public bool allowSwitchOff;
+
+        private IEnumerable<Toggle> Toggles => Host.LiveObjects().SelectMany(o => o.GetComponents<Toggle>()).Where(t => t.group == this && t.isActiveAndEnabled);
+
+        public void NotifyToggleOn(Toggle toggle)
+        {
+            foreach (var other in Toggles.Where(t => t != toggle))
+            {
+                other.isOn = false;
+            }
+        }
+
+        public bool AnyTogglesOn() => Toggles.Any(t => t.isOn);
     }
 }
