@@ -100,7 +100,7 @@ public class MenuTests
             Has(Screen(output, i), "Slot0/Content: EffectReduceEffectDuration", "Slot0/BigStroke: " + Negative, "Slot4/Content: EffectResourceMultiply");
         }
         Has(Screen(output, 5), "Slot4/Content: EffectReduceEffectDuration", "Slot4/BigStroke: " + Negative);
-        Has(Screen(output, 6), "BonusDuration: 00:00", "CoinMultiplier: X1", "Slot0/Content: EffectShield", "Slot1/Content: EffectSlowMotion", "Slot4/Content: EffectResourceMultiply");
+        Has(Screen(output, 6), "BonusDuration: 00:00", "CoinMultiplier: X1", "Slot0/BigStroke: " + Default, "Slot0/Content: EffectShield", "Slot1/Content: EffectSlowMotion", "Slot4/Content: EffectResourceMultiply");
         Lacks(Screen(output, 6), Positive, Negative);
         Has(Screen(output, 7), "Cost: <sprite=0>20");
     }
