@@ -15,6 +15,7 @@ public class HardController
     private readonly AnimationCurve _countObstacleFunction;
     private readonly AnimationCurve _countCoinFunction;
     private readonly ResourceLoader _resourceLoader;
+    private System.IDisposable _timerDisposable;
 
     public HardController(ResourceLoader resourceLoader)
     {
@@ -45,9 +46,10 @@ public class HardController
 
     public void ResetTimer()
     {
+        _timerDisposable?.Dispose();
         LocationTimer.Value = 0;
         // Each write echoes back one second later and increments the timer, giving a count in
-        // seconds. Calling this again adds another subscription without removing the earlier one.
-        LocationTimer.Delay(ms.FromSeconds(1)).Subscribe(_ => LocationTimer.Value++);
+        // seconds. The earlier count is disposed first, so only one echo runs.
+        _timerDisposable = LocationTimer.Delay(ms.FromSeconds(1)).Subscribe(_ => LocationTimer.Value++);
     }
 }
