@@ -163,6 +163,12 @@ public static class Program
                 Host.Print(text.ToString());
             }
         }
+        var sprites = Host.LiveObjects().Where(o => o.activeInHierarchy).Select(o => o.GetComponent<SpriteRenderer>()).Where(r => r != null).ToList();
+        if (sprites.Count > 0)
+        {
+            Host.Print("[screen] world" + string.Concat(sprites.Select(r => FormattableString.Invariant(
+                $"\n  sprite {PathOf(r.transform, null)}: x {r.transform.position.x:0.0}, color {r.color.r:0.00} {r.color.g:0.00} {r.color.b:0.00}"))));
+        }
     }
 
     private static string PathOf(Transform t, Transform top)

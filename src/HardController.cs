@@ -11,6 +11,8 @@ public class HardController
 {
     public ReactiveProperty<float> LocationTimer;
 
+    private System.IDisposable _timerDisposable;
+
     private readonly AnimationCurve _delayFunction;
     private readonly AnimationCurve _countObstacleFunction;
     private readonly AnimationCurve _countCoinFunction;
@@ -45,9 +47,11 @@ public class HardController
 
     public void ResetTimer()
     {
+        // The earlier count goes first: each of its echoes would start one more count.
+        _timerDisposable?.Dispose();
         LocationTimer.Value = 0;
         // Each write echoes back one second later and increments the timer, giving a count in
-        // seconds. Calling this again adds another subscription without removing the earlier one.
-        LocationTimer.Delay(ms.FromSeconds(1)).Subscribe(_ => LocationTimer.Value++);
+        // seconds.
+        _timerDisposable = LocationTimer.Delay(ms.FromSeconds(1)).Subscribe(_ => LocationTimer.Value++);
     }
 }
