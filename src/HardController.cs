@@ -1,3 +1,4 @@
+using System;
 using UniRx;
 using UnityEngine;
 
@@ -15,6 +16,7 @@ public class HardController
     private readonly AnimationCurve _countObstacleFunction;
     private readonly AnimationCurve _countCoinFunction;
     private readonly ResourceLoader _resourceLoader;
+    private IDisposable _timerDisposable;
 
     public HardController(ResourceLoader resourceLoader)
     {
@@ -45,9 +47,12 @@ public class HardController
 
     public void ResetTimer()
     {
+        // The earlier count is ended first, or each reset would add a chain and the timer would
+        // run away.
+        _timerDisposable?.Dispose();
         LocationTimer.Value = 0;
         // Each write echoes back one second later and increments the timer, giving a count in
-        // seconds. Calling this again adds another subscription without removing the earlier one.
-        LocationTimer.Delay(ms.FromSeconds(1)).Subscribe(_ => LocationTimer.Value++);
+        // seconds.
+        _timerDisposable = LocationTimer.Delay(ms.FromSeconds(1)).Subscribe(_ => LocationTimer.Value++);
     }
 }
