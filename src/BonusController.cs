@@ -105,6 +105,8 @@ public class BonusController
     {
         // Disposes any running countdown first so that two chains never decrement the same timer.
         StopBonusTimer();
+        // A bonus left due from an earlier run waits for this countdown too.
+        maySpawnBonus = false;
         
         _cooldownDuration = GetCooldownDuration();
         _bonusTimer.Value = _cooldownDuration;

@@ -1,0 +1,125 @@
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs 3 to 7: a run, coins, meteor effects, bonuses, death and game over. The player walks off
+/// the 4-unit raft within a second unless taps turn it; the tap timings (frames between taps, found
+/// by playing with the fixed seed) keep it on the raft, away from or under the meteors named.
+/// </summary>
+public class RunTests
+{
+    private const string Play = "click GUICanvas/Characters(Clone)/ContinueArea/PlayButton\n";
+    private const string PlayAgain = "click GUICanvas/MainMenu(Clone)/PlayButton\n";
+    private const string Spin = "click GUICanvas/Fortune(Clone)/Buttons/FreeSpinButton\nwait 8\n";
+    private const string CloseWheel = "click GUICanvas/Fortune(Clone)/CloseButton\nwait 1\n";
+    // Two spins from the main menu's wheel give slow motion and shield.
+    private const string SlowMotionAndShield = "click GUICanvas/Characters(Clone)/HomeButton\nwait 1\nclick GUICanvas/MainMenu(Clone)/FortuneButton\nwait 1\n" + Spin + Spin + CloseWheel;
+
+    private static string Taps(string frames) =>
+        string.Concat(frames.Split(' ').Select(f => "wait " + (int.Parse(f) / 60.0).ToString(CultureInfo.InvariantCulture) + "\ntap\n"));
+
+    private static string[] Parts(string output, string from) => output.After(from.Trim()).Split("> screen");
+
+    [Fact]
+    public void ARunCountsTheScoreAndMeteorsBurstOnRaftAndWater()
+    {
+        var run = Parts(GameRun.Run(GameRun.Consent + Play + Taps("36 70 70 81 96 71 71 71") + "screen\nwait 2\n"), Play);
+
+        Assert.Contains("[sound] DeathBurn", run[0]);
+        Assert.Contains("[sound] DeathDrown", run[0]);
+        Assert.DoesNotContain("RoundEnd", run[0]);
+        Assert.StartsWith("\n[screen] GUICanvas/Game(Clone)\n  text Score: 9\n", run[1]);
+        Assert.Contains("RoundEnd Score=11 DeathType=Water", run[1]);
+
+        // The first meteor falls a second after the start and bursts over a second later: within
+        // the first second only at tripled speed.
+        var fast = GameRun.Run(GameRun.Consent + Play + "key T\n" + Taps("12 24") + "wait 0.4\n");
+        Assert.Contains("[sound] DeathBurn", fast.After("key T"));
+    }
+
+    [Fact]
+    public void ACoinAddsItsValueTimesTheMultiplier()
+    {
+        var output = GameRun.Run(GameRun.Consent + Play + "wait 3\n" + Spin + CloseWheel + PlayAgain
+            + Taps("35 55 55 6 6 70 70 70 70 70 70") + "wait 0.4\nscreen\nwait 0.5\nscreen\n");
+
+        Assert.Contains("[log] Apply EffectResourceMultiply", output);
+        var run = Parts(output, PlayAgain);
+        Assert.Equal(2, run[0].Split("[sound] CoinGetting").Length - 1);
+        Assert.Contains("text Coins: 3\n", run[1]);
+        Assert.Contains("text Coins: 4\n", run[2]);
+    }
+
+    [Fact]
+    public void RedKillsBlueSlowsGreenTurnsAndAShieldStopsThem()
+    {
+        var red = GameRun.Run(GameRun.Consent + Play + "wait 0.5\ntap\nwait 1\ntap\nwait 2\n").After(Play.Trim());
+        Assert.Contains("[sound] HipsterPhrase1\n[analytics] RoundEnd Score=2 DeathType=Ground GenerationType=Random BossPackID=-1 ProjectileID=0", red);
+        Assert.Contains("[sound] DeathBurn", red.Split("[analytics] RoundEnd")[1]);
+
+        // A blue meteor hits the player 1.7 from the left edge, heading there: at full speed it
+        // would be in the water within 1.1 s.
+        var blue = GameRun.Run(GameRun.Consent + Play + Taps("36 70 70") + "wait 0.8\nwait 1.1\nwait 0.5\n").After(Play.Trim());
+        Assert.Contains("[sound] DeathBurn", blue.After("wait 0.8").Split("> wait 1.1")[0]);
+        Assert.DoesNotContain("RoundEnd", blue.After("wait 1.1").Split("> wait 0.5")[0]);
+        Assert.Contains("RoundEnd Score=4 DeathType=Water", blue.After("wait 0.5"));
+
+        // In the second location a green meteor hits the player heading for the far edge, 3.3
+        // away: turned, it falls off the near one.
+        var green = GameRun.Run(GameRun.Consent + Play + Taps("36 70 70 81 96 71 71 71 71 71 71 95 83 71 31 31 22 22 71 71 24 24 79 76 14 14 71 71 71 71 40 40 38 38") + "wait 0.3\nwait 1\n");
+        Assert.Contains("[sound] DeathBurn", green.After("wait 0.3").Split("> wait 1")[0]);
+        Assert.Contains("RoundEnd Score=33 DeathType=Water", green.After("wait 1"));
+
+        // Shielded, the player walks under a red meteor beyond the raft's end and lives on.
+        var shield = GameRun.Run(GameRun.Consent + Play + "wait 3\n" + Spin + Spin + CloseWheel + PlayAgain
+            + Taps("41 82 82 82 82 82 37 37 82") + "screen\n" + Taps("11 11") + "wait 0.05\nscreen\n" + Taps("82 82 64 14"));
+        var parts = Parts(shield, PlayAgain);
+        Assert.Contains("[sound] Shield", parts[0]);
+        Assert.Contains("[sound] DeathBurn", parts[1]);
+        Assert.DoesNotContain("RoundEnd", shield.After(PlayAgain.Trim()));
+    }
+
+    [Fact]
+    public void BonusesComeAfterTheCooldownTakeTurnsAndEndInTimeOrAtDeath()
+    {
+        const string toSecondSlowMotion = "104 89 89 22 22 71 43 43 71 71 71 38 71 71 71 54";
+        var output = GameRun.Run(GameRun.Consent + SlowMotionAndShield + PlayAgain + Taps("36 70 70 70 70 70 70") + "screen\n"
+            + Taps("30 30 70 276 280") + "screen\n" + Taps(toSecondSlowMotion + " 134 280 34 34 178 71 71 71 38 38 71"));
+
+        var run = Parts(output, PlayAgain);
+        Assert.DoesNotContain("[sound] Time", run[0]);
+        Assert.Contains("[sound] Time\n[log] True", run[1]);
+        Assert.DoesNotContain("[log] False", run[1]);
+        var bonusLines = run[2].Split('\n').Where(l => l == "[sound] Time" || l == "[sound] Shield" || l.StartsWith("[log] "));
+        Assert.Equal("[log] False,[sound] Shield,[sound] Time,[log] True,[log] False,[sound] Shield", string.Join(",", bonusLines));
+
+        // Dying while slow motion runs ends it with the run, before its ten seconds.
+        var death = GameRun.Run(GameRun.Consent + SlowMotionAndShield + PlayAgain + Taps("36 70 70 70 70 70 70 30 30 70 276 280 " + toSecondSlowMotion) + "wait 1\nwait 8\n");
+        Assert.Contains("[sound] Time\n[log] True", death.After("wait 1"));
+        Assert.Contains("RoundEnd", death.After("wait 8"));
+        Assert.Contains("[log] False", death.After("wait 8"));
+    }
+
+    [Fact]
+    public void DeathOpensTheWheelOnceThenTheMainMenuAndKeepsTheScores()
+    {
+        var output = GameRun.Run(GameRun.Consent + Play + Taps("36 70 70") + "wait 2.5\nscreen\nwait 0.7\nscreen\n" + CloseWheel + "screen\n"
+            + PlayAgain + "wait 0.5\nscreen\nwait 2\nscreen\n");
+
+        var run = Parts(output, Play);
+        Assert.Contains("[analytics] RoundEnd Score=4 DeathType=Water GenerationType=None BossPackID=-1 ProjectileID=-1", run[0]);
+        Assert.Contains("[sound] DeathDrown", run[0].Split("[analytics] RoundEnd")[1]);
+        Assert.Contains("text GameOver: Game over", run[1]);
+        Assert.Contains("[screen] GUICanvas/Fortune(Clone)", run[2]);
+        Assert.Contains("text BestScore: 5\n  text LastScore: 5\n", run[3]);
+        Assert.Contains("text Score: 0\n", run[4]);
+        Assert.Contains("RoundEnd Score=1 DeathType=Water", run[4]);
+        Assert.Contains("[screen] GUICanvas/MainMenu(Clone)\n  text BestScore: 5\n  text LastScore: 2\n", run[5]);
+
+        // With the effect cooldown running, the first death opens the main menu.
+        var spun = GameRun.Run(GameRun.Consent + SlowMotionAndShield + PlayAgain + "wait 3\nscreen\n");
+        Assert.Contains("[screen] GUICanvas/MainMenu(Clone)", spun.After(PlayAgain.Trim()));
+    }
+}
