@@ -25,6 +25,7 @@ public class RunTests
     [Fact]
     public void ARunCountsTheScoreAndMeteorsBurstOnRaftAndWater()
     {
+        // Taps keep the player on the raft for 9.4 s; left alone it walks into the water.
         var run = Parts(GameRun.Run(GameRun.Consent + Play + Taps("36 70 70 81 96 71 71 71") + "screen\nwait 2\n"), Play);
 
         Assert.Contains("[sound] DeathBurn", run[0]);
@@ -67,12 +68,13 @@ public class RunTests
         Assert.Contains("RoundEnd Score=4 DeathType=Water", blue.After("wait 0.5"));
 
         // In the second location a green meteor hits the player heading for the far edge, 3.3
-        // away: turned, it falls off the near one.
+        // away: turned, it falls off the near one within a second (1.5 s to the far one).
         var green = GameRun.Run(GameRun.Consent + Play + Taps("36 70 70 81 96 71 71 71 71 71 71 95 83 71 31 31 22 22 71 71 24 24 79 76 14 14 71 71 71 71 40 40 38 38") + "wait 0.3\nwait 1\n");
         Assert.Contains("[sound] DeathBurn", green.After("wait 0.3").Split("> wait 1")[0]);
         Assert.Contains("RoundEnd Score=33 DeathType=Water", green.After("wait 1"));
 
-        // Shielded, the player walks under a red meteor beyond the raft's end and lives on.
+        // Shielded, the player stands at the raft's end under a red meteor that misses the raft: it
+        // bursts on the player (DeathBurn, not the water's DeathDrown), who lives on.
         var shield = GameRun.Run(GameRun.Consent + Play + "wait 3\n" + Spin + Spin + CloseWheel + PlayAgain
             + Taps("41 82 82 82 82 82 37 37 82") + "screen\n" + Taps("11 11") + "wait 0.05\nscreen\n" + Taps("82 82 64 14"));
         var parts = Parts(shield, PlayAgain);
@@ -90,6 +92,7 @@ public class RunTests
 
         var run = Parts(output, PlayAgain);
         Assert.DoesNotContain("[sound] Time", run[0]);
+        Assert.DoesNotContain("[sound] Shield", run[0]);
         Assert.Contains("[sound] Time\n[log] True", run[1]);
         Assert.DoesNotContain("[log] False", run[1]);
         var bonusLines = run[2].Split('\n').Where(l => l == "[sound] Time" || l == "[sound] Shield" || l.StartsWith("[log] "));
@@ -111,6 +114,7 @@ public class RunTests
         var run = Parts(output, Play);
         Assert.Contains("[analytics] RoundEnd Score=4 DeathType=Water GenerationType=None BossPackID=-1 ProjectileID=-1", run[0]);
         Assert.Contains("[sound] DeathDrown", run[0].Split("[analytics] RoundEnd")[1]);
+        Assert.Contains("[screen] GUICanvas/Game(Clone)", run[1]);
         Assert.Contains("text GameOver: Game over", run[1]);
         Assert.Contains("[screen] GUICanvas/Fortune(Clone)", run[2]);
         Assert.Contains("text BestScore: 5\n  text LastScore: 5\n", run[3]);
@@ -121,5 +125,92 @@ public class RunTests
         // With the effect cooldown running, the first death opens the main menu.
         var spun = GameRun.Run(GameRun.Consent + SlowMotionAndShield + PlayAgain + "wait 3\nscreen\n");
         Assert.Contains("[screen] GUICanvas/MainMenu(Clone)", spun.After(PlayAgain.Trim()));
+    }
+
+    [Fact]
+    public void ThePoolReusesParkedObjectsGrowsWhenEmptyAndTakesEachBackOnce()
+    {
+        var pool = new ObjectPoolSystem(null);
+        pool.CreatePool(PoolableType.ParticleWater, 2);
+        var first = pool.Spawn(PoolableType.ParticleWater, new Vector3(1, 2, 0));
+        var second = pool.Spawn(PoolableType.ParticleWater);
+        var grown = pool.Spawn(PoolableType.ParticleWater);
+
+        Assert.Equal((0, 3), (pool.CountPooled(PoolableType.ParticleWater), pool.CountSpawned(PoolableType.ParticleWater)));
+        Assert.True(first.Transform.gameObject.activeSelf);
+        Assert.Equal(new Vector3(1, 2, 0), first.Transform.position);
+        pool.Recycle(second);
+        pool.Recycle(second);
+        Assert.Equal((1, 2), (pool.CountPooled(PoolableType.ParticleWater), pool.CountSpawned(PoolableType.ParticleWater)));
+        Assert.False(second.Transform.gameObject.activeSelf);
+        Assert.Same(second, pool.Spawn(PoolableType.ParticleWater));
+        pool.RecycleAll();
+        Assert.Equal((3, 0), (pool.CountPooled(PoolableType.ParticleWater), pool.CountSpawned(PoolableType.ParticleWater)));
+        Assert.False(grown.Transform.gameObject.activeSelf);
+        Assert.Null(pool.Spawn(PoolableType.Coin));
+    }
+
+    [Fact]
+    public void PackCountsAndDelayFollowTheCurvesThroughTheLocationAndStartOverOnReset()
+    {
+        var loader = new GameObject("Loader").AddComponent<ResourceLoader>();
+        Host.Apply(loader, "Settings/ResourceLoader");
+        var hard = new HardController(loader);
+        (int, int, float) Pack() => (hard.CountObstacle, hard.CountCoin, hard.Delay);
+
+        hard.ResetTimer();
+        Assert.Equal((3, 2, 1f), Pack());
+        Host.Wait(10.5);
+        Assert.Equal((4, 3, 0.75f), Pack());
+        Host.Wait(20);
+        Assert.Equal((6, 4, 0.5f), Pack());
+        hard.ResetTimer();
+        Assert.Equal((3, 2, 1f), Pack());
+        Host.Wait(10.5);
+        Assert.Equal((4, 3, 0.75f), Pack());
+    }
+
+    [Fact]
+    public void ABonusIsOneOfTheActiveEffectsNeverTheSameTwiceInARow()
+    {
+        var loader = new GameObject("Loader").AddComponent<ResourceLoader>();
+        loader.BonusPool = new BonusPool();
+        foreach (var type in new[] { Effects.Shield, Effects.SlowMotion, Effects.ResourceMagnit })
+        {
+            var bonus = new GameObject(type.ToString()).AddComponent<Bonus>();
+            bonus.EffectType = type;
+            bonus.Recycle();
+            loader.BonusPool.Add(type, bonus);
+        }
+        var effect = new Effect(new Effect.Settings());
+        var bonuses = new BonusController(loader, effect);
+        string Shown()
+        {
+            bonuses.Spawn(Vector3.zero);
+            var shown = loader.BonusPool.Values.FirstOrDefault(b => b.gameObject.activeSelf);
+            shown?.Recycle();
+            return shown == null ? "-" : "HSM"[new[] { Effects.Shield, Effects.SlowMotion, Effects.ResourceMagnit }.ToList().IndexOf(shown.EffectType)].ToString();
+        }
+        string Picks(params Effects[] active)
+        {
+            effect.ActiveEffects = active.ToList();
+            bonuses.UpdateEffectList();
+            bonuses.StartBonusTimer();
+            var picks = Shown();
+            for (var i = 0; i < 12; i++)
+            {
+                Host.Wait(1.1);
+                picks += Shown();
+            }
+            return picks;
+        }
+
+        Assert.Equal("-------------", Picks());
+        Assert.Equal("-HHHHHHHHHHHH", Picks(Effects.Shield));
+        Assert.Contains(Picks(Effects.Shield, Effects.ResourceMagnit), new[] { "-HMHMHMHMHMHM", "-MHMHMHMHMHMH" });
+        var three = Picks(Effects.Shield, Effects.SlowMotion, Effects.ResourceMagnit);
+        Assert.Matches("^-[HSM]{12}$", three);
+        Assert.DoesNotMatch("HH|SS|MM", three);
+        Assert.True(three.Distinct().Count() == 4);
     }
 }
