@@ -47,8 +47,7 @@ public class HardController
 
     public void ResetTimer()
     {
-        // The earlier count is ended first, or each reset would add a chain and the timer would
-        // run away.
+        // Ends the earlier count first so that two chains never increment the same timer.
         _timerDisposable?.Dispose();
         LocationTimer.Value = 0;
         // Each write echoes back one second later and increments the timer, giving a count in
