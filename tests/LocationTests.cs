@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
+[Collection("In-process engine")]
 public class LocationTests
 {
     private const string Play = "click GUICanvas/Characters(Clone)/ContinueArea/PlayButton\n";

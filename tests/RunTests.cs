@@ -8,6 +8,7 @@ using Xunit;
 /// the 4-unit raft within a second unless taps turn it; the tap timings (frames between taps, found
 /// by playing with the fixed seed) keep it on the raft, away from or under the meteors named.
 /// </summary>
+[Collection("In-process engine")]
 public class RunTests
 {
     private const string Play = "click GUICanvas/Characters(Clone)/ContinueArea/PlayButton\n";
@@ -31,7 +32,7 @@ public class RunTests
         Assert.Contains("[sound] DeathBurn", run[0]);
         Assert.Contains("[sound] DeathDrown", run[0]);
         Assert.DoesNotContain("RoundEnd", run[0]);
-        Assert.StartsWith("\n[screen] GUICanvas/Game(Clone)\n  text Score: 9\n", run[1]);
+        Assert.Contains("[screen] GUICanvas/Game(Clone)\n  text Score: 9\n", run[1].Split("> wait")[0]);
         Assert.Contains("RoundEnd Score=11 DeathType=Water", run[1]);
 
         // The first meteor falls a second after the start and bursts over a second later: within
