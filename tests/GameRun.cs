@@ -4,12 +4,21 @@ using System.Diagnostics;
 using System.IO;
 
 /// <summary>
-/// Starts the example (the game as the engine would) in its own process, feeds it commands and
-/// returns what it printed.
+/// Starts the example (the game as the engine would) in its own process, as a player in the EU by
+/// default, feeds it commands and returns what it printed.
 /// </summary>
 public static class GameRun
 {
     public const string Consent = "wait 3\nclick GDPRCanvas(Clone)/Dialog/AcceptButton\nclick GDPRCanvas(Clone)/Dialog/OkButton\nwait 3\n";
+
+    private static readonly string euTable = WriteTable("Germany", "DE");
+
+    public static string WriteTable(string country, string code)
+    {
+        var table = Path.Combine(NewData(), "countries.json");
+        File.WriteAllText(table, $"{{\"127.0.0.1\":{{\"country\":\"{country}\",\"countryCode\":\"{code}\"}}}}");
+        return table;
+    }
 
     public static string NewData() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "raftgame-" + Guid.NewGuid())).FullName;
 
@@ -24,6 +33,7 @@ public static class GameRun
         };
         info.Environment["UNITY_PERSISTENT_DATA_PATH"] = data ?? NewData();
         info.Environment["UNITY_RANDOM_SEED"] = "7";
+        info.Environment["COUNTRY_TABLE"] = euTable;
         info.Environment.Remove("http_proxy");
         info.Environment.Remove("UNITY_ADS_RESULT");
         foreach (var pair in env ?? new Dictionary<string, string>())

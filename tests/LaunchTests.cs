@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using Xunit;
 
 public class LaunchTests
@@ -22,10 +21,9 @@ public class LaunchTests
     [Fact]
     public void PlayerOutsideTheEuGoesOnWithoutDialogOrServices()
     {
-        var table = Path.Combine(GameRun.NewData(), "table.json");
-        File.WriteAllText(table, "{\"127.0.0.1\":{\"country\":\"United States\",\"countryCode\":\"US\"}}");
+        var table = GameRun.WriteTable("United States", "US");
 
-        var output = GameRun.Run("wait 6\nscreen\n", env: new Dictionary<string, string> { ["COUNTRY_TABLE"] = table });
+        var output = GameRun.Run("wait 5\nscreen\n", env: new Dictionary<string, string> { ["COUNTRY_TABLE"] = table });
 
         Assert.DoesNotContain("GDPRCanvas", output);
         Assert.Contains("[ad] metadata gdpr.consent=false", output);
