@@ -40,5 +40,7 @@ public class LaunchTests
         Assert.Contains("[analytics] SessionStart SoftAmount=0", output);
         Assert.Contains("[screen] GUICanvas/Characters(Clone)", output);
         Assert.Contains("text Scroll/Content/CharacterSkinUI(Clone)/Name: Hipster", output);
+        Assert.Contains("sprite Backgrounds/MountainFront(Clone): x 0.0", output);
+        Assert.DoesNotContain("VolcanoFront", output);
     }
 }
