@@ -141,13 +141,14 @@ public class MenuTests
         var data = GameRun.NewData();
         var settings = Home + "click " + M + "SettingsButton\nwait 1\n";
         var output = Play(settings + "toggle " + S + "Languages/German\nwait 1\nscreen\ntoggle " + S + "SoundToggle\nwait 1\nclick " + S + "RestoreButton\nwait 1\n" +
-            "toggle " + S + "SoundToggle\nwait 1\nclick " + S + "CreditsButton\nwait 1\ntoggle " + S + "MusicToggle\nwait 1\nquit\n", data: data);
+            "toggle " + S + "SoundToggle\nwait 1\nclick " + S + "CreditsButton\nwait 1\ntoggle " + S + "MusicToggle\nwait 1\ntoggle " + S + "MusicToggle\nwait 1\ntoggle " + S + "MusicToggle\nquit\n", data: data);
         var again = Play(settings + "screen\n", data: data);
 
         Has(Screen(output, 0), "toggle Languages/German: on", "toggle Languages/English: off");
         Has(output, "[analytics] SoundMuted");
         Lacks(output.After("click " + S + "RestoreButton").Split("> toggle")[0], "[sound]");
         Has(output.After("click " + S + "CreditsButton"), "[sound] ButtonV1", "[analytics] MusicMuted");
+        Assert.Single(Regex.Matches(output.After("click " + S + "CreditsButton"), @"\[music\] Ingame"));
         Has(again.After("screen"), "toggle Languages/German: on", "toggle Languages/English: off");
     }
 

@@ -124,8 +124,13 @@ namespace UnityEngine
                     {
                         Host.Refresh(mb);
                     }
+                    OnEnabledChanged();
                 }
             }
+        }
+
+        internal virtual void OnEnabledChanged()
+        {
         }
 
         public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's audio playback (AudioClip, AudioSource): nothing is heard; each play prints one line, [music] for Play and [sound] for PlayOneShot.
+// Stand-in for Unity's audio playback (AudioClip, AudioSource): nothing is heard; each play prints one line, [music] for Play (also when a source that plays on awake is enabled again) and [sound] for PlayOneShot.
 using UnityEngine.Audio;
 
 namespace UnityEngine
@@ -13,6 +13,15 @@ namespace UnityEngine
         public bool loop;
         public AudioMixerGroup outputAudioMixerGroup;
         public float volume = 1f;
+        public bool playOnAwake = true;
+
+        internal override void OnEnabledChanged()
+        {
+            if (enabled && playOnAwake)
+            {
+                Play();
+            }
+        }
 
         public void Play()
         {
