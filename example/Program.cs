@@ -26,11 +26,12 @@ public static class Program
             Console.WriteLine("country lookup on 127.0.0.1:" + port);
             System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
         }
-        if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("http_proxy")))
+        var lookup = Environment.GetEnvironmentVariable("COUNTRY_LOOKUP");
+        if (string.IsNullOrEmpty(lookup))
         {
-            var port = new CountryLookupServer(CountryLookupServer.ReadTable(table)).Start();
-            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
+            lookup = "127.0.0.1:" + new CountryLookupServer(CountryLookupServer.ReadTable(table)).Start();
         }
+        Environment.SetEnvironmentVariable("http_proxy", "http://" + lookup);
         if (int.TryParse(Environment.GetEnvironmentVariable("UNITY_RANDOM_SEED"), out var seed))
         {
             UnityEngine.Random.InitState(seed);

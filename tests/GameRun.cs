@@ -34,7 +34,7 @@ public static class GameRun
         info.Environment["UNITY_PERSISTENT_DATA_PATH"] = data ?? NewData();
         info.Environment["UNITY_RANDOM_SEED"] = "7";
         info.Environment["COUNTRY_TABLE"] = euTable;
-        info.Environment.Remove("http_proxy");
+        info.Environment.Remove("COUNTRY_LOOKUP");
         info.Environment.Remove("UNITY_ADS_RESULT");
         foreach (var pair in env ?? new Dictionary<string, string>())
         {
