@@ -21,11 +21,6 @@ namespace HedgehogTeam.EasyTouch
             enableUIDetection = enable;
         }
 
-        public static bool GetEnableUIDetection()
-        {
-            return enableUIDetection;
-        }
-
         public static void FireTouchStart(Vector2 position = default)
         {
             On_TouchStart?.Invoke(new Gesture { position = position });

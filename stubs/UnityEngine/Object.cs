@@ -145,11 +145,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartRoutine(routine, this);
 
-        public void StopCoroutine(Coroutine routine) => Host.StopRoutine(routine);
-
         public void StopAllCoroutines() => Host.StopRoutines(this);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public sealed class GameObject : Object
@@ -285,8 +281,6 @@ namespace UnityEngine
         }
 
         public static GameObject FindGameObjectWithTag(string tag) => Host.LiveObjects().FirstOrDefault(go => go.tag == tag && go.activeInHierarchy);
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
     }
 
     [AttributeUsage(AttributeTargets.Class)]

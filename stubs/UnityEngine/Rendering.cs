@@ -56,6 +56,5 @@ namespace UnityEngine
 
         public void Play(string stateName, int layer, float normalizedTime) => state = stateName;
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
     }
 }

@@ -37,7 +37,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Host.Print("[log] " + message);
-        public static void LogWarning(object message) => Host.Print("[warning] " + message);
         public static void LogError(object message) => Host.Print("[error] " + message);
         public static void LogException(Exception exception)
         {
@@ -98,11 +97,8 @@ namespace UnityEngine
             ? JsonConvert.DeserializeObject<Dictionary<string, string>>(System.IO.File.ReadAllText(File))
             : new Dictionary<string, string>();
 
-        public static bool HasKey(string key) => Values.ContainsKey(key);
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) ? int.Parse(v) : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v : defaultValue;
         public static void SetInt(string key, int value) => Set(key, value.ToString());
-        public static void SetString(string key, string value) => Set(key, value);
 
         public static void DeleteKey(string key)
         {

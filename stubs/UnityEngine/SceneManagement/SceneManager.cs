@@ -27,7 +27,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public string name => data?.name;
-        public bool isLoaded => data != null && SceneManager.loaded.Contains(data);
 
         public GameObject[] GetRootGameObjects()
         {
@@ -40,14 +39,11 @@ namespace UnityEngine.SceneManagement
     {
         private static readonly Dictionary<string, Action> registered = new Dictionary<string, Action>();
         private static readonly List<(string, LoadSceneMode)> pending = new List<(string, LoadSceneMode)>();
-        internal static readonly List<Scene.Data> loaded = new List<Scene.Data>();
         internal static readonly Scene.Data DontDestroyScene = new Scene.Data { name = "DontDestroyOnLoad" };
         internal static Scene.Data Building;
         internal static Scene.Data ActiveData;
 
         public static void Register(string name, Action build) => registered[name] = build;
-
-        public static Scene GetActiveScene() => new Scene(ActiveData);
 
         public static void LoadScene(string name, LoadSceneMode mode = LoadSceneMode.Single)
         {
@@ -70,10 +66,8 @@ namespace UnityEngine.SceneManagement
                     {
                         Host.DestroyNow(go);
                     }
-                    loaded.Clear();
                 }
                 var scene = new Scene.Data { name = name };
-                loaded.Add(scene);
                 if (mode == LoadSceneMode.Single)
                 {
                     ActiveData = scene;
