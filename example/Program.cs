@@ -170,6 +170,10 @@ public static class Program
                     if (skeleton != null)
                     {
                         text.Append("\n  skeleton ").Append(at).Append(": ").Append(skeleton.name);
+                        if (t.GetComponent<SkeletonAnimation>() != null)
+                        {
+                            text.Append(FormattableString.Invariant($", x {t.position.x:0.00}, facing {t.localScale.x:0}"));
+                        }
                     }
                 }
                 Host.Print(text.ToString());
@@ -179,7 +183,8 @@ public static class Program
         if (sprites.Count > 0)
         {
             Host.Print("[screen] world" + string.Concat(sprites.Select(r => FormattableString.Invariant(
-                $"\n  sprite {PathOf(r.transform, null)}: x {r.transform.position.x:0.0}, color {r.color.r:0.00} {r.color.g:0.00} {r.color.b:0.00}"))));
+                $"\n  sprite {PathOf(r.transform, null)}: x {r.transform.position.x:0.0}, color {r.color.r:0.00} {r.color.g:0.00} {r.color.b:0.00}")))
+                + FormattableString.Invariant($"\n  camera: x {Camera.main.transform.position.x:0.00}, y {Camera.main.transform.position.y:0.00}"));
         }
     }
 

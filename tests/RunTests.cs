@@ -35,6 +35,13 @@ public class RunTests
         Assert.Contains("[screen] GUICanvas/Game(Clone)\n  text Score: 9\n", run[1].Split("> wait")[0]);
         Assert.Contains("RoundEnd Score=11 DeathType=Water", run[1]);
 
+        // The player walks right, a tap turns it; the camera follows behind it.
+        var walk = Parts(GameRun.Run(GameRun.Consent + Play + "wait 0.3\nscreen\ntap\nwait 0.3\nscreen\n"), Play);
+        Assert.Contains("skeleton Player: HipsterSkeleton, x 0.88, facing 1\n", walk[1]);
+        Assert.Contains("camera: x 0.14, y 3.75", walk[1]);
+        Assert.Contains("skeleton Player: HipsterSkeleton, x -0.05, facing -1\n", walk[2]);
+        Assert.Contains("camera: x 0.39, y 3.75", walk[2]);
+
         // The first meteor falls a second after the start and bursts over a second later: within
         // the first second only at tripled speed.
         var fast = GameRun.Run(GameRun.Consent + Play + "key T\n" + Taps("12 24") + "wait 0.4\n");
