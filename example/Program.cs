@@ -184,7 +184,7 @@ public static class Program
         {
             Host.Print("[screen] world" + string.Concat(sprites.Select(r => FormattableString.Invariant(
                 $"\n  sprite {PathOf(r.transform, null)}: x {r.transform.position.x:0.0}, color {r.color.r:0.00} {r.color.g:0.00} {r.color.b:0.00}")))
-                + FormattableString.Invariant($"\n  camera: x {Camera.main.transform.position.x:0.00}, y {Camera.main.transform.position.y:0.00}"));
+                + FormattableString.Invariant($"\n  camera: x {Camera.main.transform.position.x:0.00}, y {Camera.main.transform.position.y:0.00}, rotation {Camera.main.transform.rotation.eulerAngles}"));
         }
     }
 

@@ -42,6 +42,12 @@ public class RunTests
         Assert.Contains("skeleton Player: HipsterSkeleton, x -0.05, facing -1\n", walk[2]);
         Assert.Contains("camera: x 0.39, y 3.75", walk[2]);
 
+        // A meteor bursting on the raft shakes the camera.
+        var shake = GameRun.Run(GameRun.Consent + Play + Taps("36 70 70 81") + string.Concat(Enumerable.Repeat("wait 0.1\nscreen\n", 10)));
+        var burst = shake.LastIndexOf("[sound] DeathBurn");
+        Assert.Contains("camera: x -1.11, y 3.75, rotation (0.00, 0.00, 0.00)", shake.Substring(0, burst));
+        Assert.DoesNotContain("rotation (0.00, 0.00, 0.00)", System.Text.RegularExpressions.Regex.Match(shake.Substring(burst), "camera: [^\n]*").Value);
+
         // The first meteor falls a second after the start and bursts over a second later: within
         // the first second only at tripled speed.
         var fast = GameRun.Run(GameRun.Consent + Play + "key T\n" + Taps("12 24") + "wait 0.4\n");
