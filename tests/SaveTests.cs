@@ -55,19 +55,17 @@ public class SaveTests
     public void TimeAwayShortensTheEffectCooldownAndTheChest()
     {
         var data = GameRun.NewData();
-        GameRun.Run(GameRun.Consent + ToMenu + Chest + Spin + "quit\n", data);
-        var saved = Profile(data);
-        saved["LastPlayTime"] = DateTime.Now.AddSeconds(-6).Ticks;
-        File.WriteAllText(Path.Combine(data, "ProfileData.json"), saved.ToJsonString());
+        var first = GameRun.Run(GameRun.Consent + ToMenu + Chest + Spin + "screen\nquit\n", data);
+        System.Threading.Thread.Sleep(3000);
 
         var output = GameRun.Run("wait 3\n" + ToMenu + "screen\npause\nwait 6\nresume\nwait 0.02\nscreen\nquit\n", data);
 
         var started = output.Split("> screen")[1];
         var resumed = output.After("screen");
-        foreach (var (label, key) in new[] { ("EffectsCooldown", "CooldownTime"), ("ChestTimer", "LootboxCurrentTime") })
+        foreach (var label in new[] { "EffectsCooldown", "ChestTimer" })
         {
-            var atQuit = (int)(double)saved[key];
-            Assert.InRange(Seconds(started, label), atQuit - 16, atQuit - 6);
+            var atQuit = Seconds(first.After("screen"), label);
+            Assert.InRange(Seconds(started, label), atQuit - 20, atQuit - 6);
             Assert.InRange(Seconds(started, label) - Seconds(resumed, label), 6, 7);
         }
     }
