@@ -90,8 +90,12 @@ public class PresenterPanelCharacters : PanelPresenter
     {
         CharacterSkinIngame.gameObject.SetActive(false);
 
-        // Persists whichever character is highlighted when the panel closes, locked or not.
-        skin.SelectedCharacterName = settings.SkinSetup.CharacterNodes[selectedSkinID].Type;
+        // Persists the highlighted character when the panel closes, if it is unlocked.
+        var highlighted = settings.SkinSetup.CharacterNodes[selectedSkinID].Type;
+        if (skin.IsCharacterUnlocked(highlighted))
+        {
+            skin.SelectedCharacterName = highlighted;
+        }
     }
 
     [Inject]

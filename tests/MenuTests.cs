@@ -109,7 +109,8 @@ public class MenuTests
     public void CharactersAreListedChosenBoughtAndWorn()
     {
         var output = Play("screen\nclick " + C + "Scroll/Content/#3\nwait 1\nclick " + C + "BuyButtons/SoftButton\nwait 1\nscreen\n" + Home + Chest + "click " + M + "CharactersButton\nwait 1\n" +
-            "click " + C + "Scroll/Content/#1\nwait 1\nscreen\nclick " + C + "Scroll/Content/#2\nwait 1\nclick " + C + "BuyButtons/SoftButton\nwait 1\nscreen\nclick " + C + "ContinueArea/PlayButton\nwait 1\nscreen\n");
+            "click " + C + "Scroll/Content/#1\nwait 1\nscreen\nclick " + C + "Scroll/Content/#2\nwait 1\nclick " + C + "BuyButtons/SoftButton\nwait 1\nscreen\nclick " + C + "ContinueArea/PlayButton\nwait 1\nscreen\n" +
+            "wait 10\nclick " + F + "HomeButton\nwait 1\nclick " + M + "CharactersButton\nwait 1\nclick " + C + "Scroll/Content/#7\nwait 1\n" + Home + "click " + M + "PlayButton\nwait 0.5\nscreen\n");
 
         Assert.Equal(12, Regex.Matches(Screen(output, 0), @"CharacterSkinUI\(Clone\)/Name: ").Count);
         Has(Screen(output, 1), "skeleton PlayerSkinIngame: PirateSkeleton", "SoftButton/Label: <sprite=0>75", "HardButton/Label: $ 2");
@@ -119,6 +120,7 @@ public class MenuTests
         Has(output.After("click " + C + "BuyButtons/SoftButton"), "[analytics] CharacterUnlock CharacterName=Discoman UnlockCurrency=Soft", "[sound] CharacterPurchase");
         Has(Screen(output, 3), "Bank: 0", "button ContinueArea/PlayButton");
         Has(Screen(output, 4), "skeleton Player: DiscomanSkeleton");
+        Has(Screen(output, 5), "skeleton Player: DiscomanSkeleton");
     }
 
     [Fact]
