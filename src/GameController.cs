@@ -136,6 +136,12 @@ public class GameController : IEventListener, Zenject.ITickable, Zenject.IInitia
     {
         var delay = 1f;
 
+        // A death ends the run at once: the score kept is the score at the death, and a boss pack
+        // still falling is no defeat.
+        EventSystem.Default.RemoveListener<BossDefeatedEvent>(OnSwitchLocation);
+        EventSystem.Default.RemoveListener<SpawnBossEvent>(OnSpawnBoss);
+        _profile.Score.StopScore();
+
         // The one-second delay lets the death effect play before the menus open.
         Observable.Timer(ms.FromSeconds(delay))
             .Subscribe(_ =>
@@ -158,11 +164,6 @@ public class GameController : IEventListener, Zenject.ITickable, Zenject.IInitia
                 // Game over is queued after the panel is opened; OnGameOver then resets the score
                 // and returns to the first location.
                 EventSystem.Default.Queue(new GameOverEvent());
-                EventSystem.Default.RemoveListener<BossDefeatedEvent>(OnSwitchLocation);
-                EventSystem.Default.RemoveListener<SpawnBossEvent>(OnSpawnBoss);
-
-                _profile.Score.StopScore();
-
                 _player.SetActive(false);
 
                 _spawnController.StopSpawn();

@@ -44,6 +44,13 @@ public class LocationTests
         Assert.Contains("MountainFront(Clone): x 0.0", screens[3]);
         Assert.DoesNotContain("Volcano", screens[3]);
         Assert.Matches(@"Wave1: x \S+, color 0.20 0.45 0.70", screens[3]);
+
+        // Killed by the mountain's boss pack while the rest of it falls: no defeat, nothing unlocked.
+        data = GameRun.NewData();
+        output = GameRun.Run(GameRun.Consent + Play + Moves(string.Join(" ", ThroughMountain.Split(' ').Take(40))) + "wait 3\nscreen\n", data);
+        Assert.Contains("GenerationType=Boss BossPackID=0", output);
+        Assert.Equal("[]", Unlocked(data));
+        Assert.Contains("MountainFront(Clone): x 0.0", output.After("screen"));
     }
 
     [Fact]

@@ -131,10 +131,10 @@ public class RunTests
         Assert.Contains("[screen] GUICanvas/Game(Clone)", run[1]);
         Assert.Contains("text GameOver: Game over", run[1]);
         Assert.Contains("[screen] GUICanvas/Fortune(Clone)", run[2]);
-        Assert.Contains("text BestScore: 5\n  text LastScore: 5\n", run[3]);
+        Assert.Contains("text BestScore: 4\n  text LastScore: 4\n", run[3]);
         Assert.Contains("text Score: 0\n", run[4]);
         Assert.Contains("RoundEnd Score=1 DeathType=Water", run[4]);
-        Assert.Contains("[screen] GUICanvas/MainMenu(Clone)\n  text BestScore: 5\n  text LastScore: 2\n", run[5]);
+        Assert.Contains("[screen] GUICanvas/MainMenu(Clone)\n  text BestScore: 4\n  text LastScore: 1\n", run[5]);
 
         // With the effect cooldown running, the first death opens the main menu.
         var spun = GameRun.Run(GameRun.Consent + SlowMotionAndShield + PlayAgain + "wait 3\nscreen\n");
