@@ -10,6 +10,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using UnityEngine.UI.Extensions;
 
 /// <summary>
 /// Plays Unity's part: registers the scenes, loads Preloader, runs frames and reads the device's
@@ -47,7 +48,7 @@ public static class Program
 
     private static bool Run(string line)
     {
-        if (line.Length == 0 || line.StartsWith("#"))
+        if (line.Length == 0)
         {
             return true;
         }
@@ -147,10 +148,10 @@ public static class Program
                 foreach (var t in panel.GetComponentsInChildren<Transform>())
                 {
                     var at = PathOf(t, panel.transform);
-                    var label = t.GetComponent<TextMeshProUGUI>();
+                    var label = t.GetComponent<TextMeshProUGUI>()?.text ?? t.GetComponent<TextPic>()?.text;
                     if (label != null)
                     {
-                        text.Append("\n  text ").Append(at).Append(": ").Append(label.text);
+                        text.Append("\n  text ").Append(at).Append(": ").Append(label);
                     }
                     if (t.GetComponent<Button>() != null)
                     {

@@ -33,17 +33,7 @@ public class Bonus : MonoBehaviour
 
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        Touch(collision.gameObject.tag);
-    }
-
-    private void OnTriggerEnter2D(Collider2D collider)
-    {
-        Touch(collider.gameObject.tag);
-    }
-
-    private void Touch(string tag)
-    {
-        switch (tag)
+        switch (collision.gameObject.tag)
         {
             case "Player":
                 Recycle();

@@ -7,7 +7,6 @@ public class SaveService
     public enum LoadResult
     {
         Success,
-        NotFound,
         Corrupted
     }
 
@@ -29,16 +28,7 @@ public class SaveService
         try
         {
             info.Obj = JsonUtility.FromJson<T>(File.ReadAllText(GetPath<T>()));
-            if (info.Obj == null)
-            {
-                throw new InvalidDataException(GetPath<T>() + " holds no " + typeof(T).Name);
-            }
             info.Result = LoadResult.Success;
-        }
-        catch (Exception exception) when (exception is FileNotFoundException || exception is DirectoryNotFoundException)
-        {
-            info.Result = LoadResult.NotFound;
-            info.Exception = exception;
         }
         catch (Exception exception)
         {
@@ -51,7 +41,6 @@ public class SaveService
 
     public void Save<T>(T obj)
     {
-        Directory.CreateDirectory(Application.persistentDataPath);
         File.WriteAllText(GetPath<T>(), JsonUtility.ToJson(obj));
     }
 

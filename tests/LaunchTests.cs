@@ -9,6 +9,7 @@ public class LaunchTests
         var output = GameRun.Run("wait 3\nscreen\nclick GDPRCanvas(Clone)/Dialog/PrivacyText\nclick GDPRCanvas(Clone)/Dialog/AcceptButton\nscreen\nclick GDPRCanvas(Clone)/Dialog/OkButton\nwait 3\nscreen\n");
 
         Assert.Contains("\"countryCode\":\"DE\"", output);
+        Assert.Contains("text Dialog/PrivacyText: We use your data", output.Split("> click")[0]);
         Assert.DoesNotContain("OkButton", output.After("screen").Split("> click")[0]);
         Assert.Contains("[url] https://", output);
         Assert.Contains("button Dialog/OkButton", output.After("click GDPRCanvas(Clone)/Dialog/AcceptButton"));

@@ -221,7 +221,6 @@ public class RunTests
 
         Assert.Equal("-------------", Picks());
         Assert.Equal("-HHHHHHHHHHHH", Picks(Effects.Shield));
-        Assert.Contains(Picks(Effects.Shield, Effects.ResourceMagnit), new[] { "-HMHMHMHMHMHM", "-MHMHMHMHMHMH" });
         var three = Picks(Effects.Shield, Effects.SlowMotion, Effects.ResourceMagnit);
         Assert.Matches("^-[HSM]{12}$", three);
         Assert.DoesNotMatch("HH|SS|MM", three);

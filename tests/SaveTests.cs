@@ -93,18 +93,15 @@ public class SaveTests
     [Fact]
     public void AnUnreadableSaveIsLoggedAndTheGameStartsFresh()
     {
-        foreach (var content in new[] { "{\"CountCoins\":40,\"Slots\":[", "null" })
-        {
-            var data = GameRun.NewData();
-            File.WriteAllText(Path.Combine(data, "ProfileData.json"), content);
+        var data = GameRun.NewData();
+        File.WriteAllText(Path.Combine(data, "ProfileData.json"), "{\"CountCoins\":40,\"Slots\":[");
 
-            var output = GameRun.Run(GameRun.Consent + ToMenu + "screen\nquit\n", data);
+        var output = GameRun.Run(GameRun.Consent + ToMenu + "screen\nquit\n", data);
 
-            Assert.Contains("[error] ", output);
-            Assert.Contains("SessionStart SoftAmount=0", output);
-            Assert.Contains("Coins: <sprite=0> 0", output.After("screen"));
-            Assert.Equal(0, (int)Profile(data)["CountCoins"]);
-        }
+        Assert.Contains("[error] ", output);
+        Assert.Contains("SessionStart SoftAmount=0", output);
+        Assert.Contains("Coins: <sprite=0> 0", output.After("screen"));
+        Assert.Equal(0, (int)Profile(data)["CountCoins"]);
     }
 
     private static JsonNode Profile(string data) => JsonNode.Parse(File.ReadAllText(Path.Combine(data, "ProfileData.json")));

@@ -3,10 +3,7 @@ namespace DG.Tweening
 {
     public enum Ease
     {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo,
-        InCirc, OutCirc, InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack,
-        InBounce, OutBounce, InOutBounce
+        OutQuad, Linear, InCubic, OutCubic, OutBounce
     }
 
     internal static class Eases
@@ -17,16 +14,10 @@ namespace DG.Tweening
             {
                 case Ease.Linear:
                     return t;
-                case Ease.InQuad:
-                    return t * t;
-                case Ease.InOutQuad:
-                    return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
                 case Ease.InCubic:
                     return t * t * t;
                 case Ease.OutCubic:
                     return 1f - (1f - t) * (1f - t) * (1f - t);
-                case Ease.OutBack:
-                    return 1f + (t - 1f) * (t - 1f) * (2.70158f * (t - 1f) + 1.70158f);
                 case Ease.OutBounce:
                     return OutBounce(t);
                 default:

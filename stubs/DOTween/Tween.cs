@@ -203,7 +203,7 @@ namespace DG.Tweening
                     catch (System.Exception exception)
                     {
                         tween.Stop();
-                        Debug.LogError(exception.ToString());
+                        Debug.LogException(exception);
                     }
                 }
             }

@@ -1,5 +1,4 @@
-// Stand-in for Spine (a skeletal animation renderer): keeps the data asset, animation name, time scale and slot colors it is given; nothing is drawn.
-using System.Collections.Generic;
+// Stand-in for Spine (a skeletal animation renderer): keeps the data asset, animation name and time scale it is given; nothing is drawn.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -7,40 +6,14 @@ namespace Spine
 {
     public class Slot
     {
-        private Color color = Color.white;
-
-        public Slot(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; }
-
         public void SetColor(Color color)
         {
-            this.color = color;
-        }
-
-        public Color GetColor()
-        {
-            return color;
         }
     }
 
     public class Skeleton
     {
-        private readonly Dictionary<string, Slot> slots = new Dictionary<string, Slot>();
-
-        public Slot FindSlot(string slotName)
-        {
-            Slot slot;
-            if (!slots.TryGetValue(slotName, out slot))
-            {
-                slot = new Slot(slotName);
-                slots.Add(slotName, slot);
-            }
-            return slot;
-        }
+        public Slot FindSlot(string slotName) => new Slot();
     }
 
     public class AnimationState

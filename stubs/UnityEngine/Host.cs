@@ -36,18 +36,15 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            Time.frameCount++;
             Time.unscaledDeltaTime = FrameTime;
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.unscaledTime += FrameTime;
             Elapsed += FrameTime;
             SceneManager.LoadPending();
             fixedTime += Time.deltaTime;
             while (fixedTime >= FixedStep)
             {
                 fixedTime -= FixedStep;
-                Time.fixedDeltaTime = FixedStep;
                 Physics2D.Step(FixedStep);
                 Broadcast("FixedUpdate", b => b.started);
             }
@@ -62,7 +59,6 @@ namespace UnityEngine
             Broadcast("Update", b => b.started);
             Safe(() => OnUpdate?.Invoke());
             StepRoutines();
-            Broadcast("LateUpdate", b => b.started);
             Input.pressed.Clear();
             Sweep();
         }
@@ -124,8 +120,6 @@ namespace UnityEngine
                 Safe(() => method.Invoke(b, method.GetParameters().Length == 0 ? null : args));
             }
         }
-
-        internal static bool Has(MonoBehaviour b, string name) => Find(b.GetType(), name) != null;
 
         private static MethodInfo Find(Type type, string name)
         {

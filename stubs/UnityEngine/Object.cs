@@ -80,7 +80,6 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
     }
 
     public class Component : Object
@@ -100,7 +99,6 @@ namespace UnityEngine
             set => gameObject.tag = value;
         }
 
-        public bool CompareTag(string value) => gameObject.tag == value;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
@@ -196,8 +194,6 @@ namespace UnityEngine
                 Host.Refresh(this);
             }
         }
-
-        public bool CompareTag(string value) => tag == value;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 

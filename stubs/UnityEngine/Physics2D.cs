@@ -74,7 +74,6 @@ namespace UnityEngine
         public Collider2D collider { get; internal set; }
         public Rigidbody2D rigidbody => collider.attachedRigidbody;
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
-        public Transform transform => gameObject.transform;
     }
 
     public static class Physics2D

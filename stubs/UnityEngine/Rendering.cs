@@ -38,23 +38,22 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         public List<AnimationClip> clips = new List<AnimationClip>();
-        public bool isPlaying { get; private set; }
 
         public AnimationClip GetClip(string name) => clips.Find(c => c.name.EndsWith(name));
 
-        public bool Play()
+        public void Play()
         {
-            isPlaying = true;
-            return true;
         }
     }
 
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        public string state { get; private set; }
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+        }
 
-        public void Play(string stateName, int layer, float normalizedTime) => state = stateName;
-        public void SetBool(string name, bool value) => bools[name] = value;
+        public void SetBool(string name, bool value)
+        {
+        }
     }
 }

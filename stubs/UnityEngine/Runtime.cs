@@ -15,10 +15,7 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float fixedDeltaTime { get; internal set; } = 0.02f;
         public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
-        public static int frameCount { get; internal set; }
         public static float realtimeSinceStartup => (float)Host.Elapsed;
     }
 
@@ -37,7 +34,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Host.Print("[log] " + message);
-        public static void LogError(object message) => Host.Print("[error] " + message);
         public static void LogException(Exception exception)
         {
             while (exception is TargetInvocationException && exception.InnerException != null)
@@ -149,7 +145,7 @@ namespace UnityEngine
                 var members = new List<MemberInfo>();
                 foreach (var f in objectType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized)
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)))
                     {
                         members.Add(f);
                     }

@@ -37,7 +37,7 @@ public static class Settings
 
     public static bool Check(string countryCode)
     {
-        return countryCode != null && Array.IndexOf(GdprCountries, countryCode.Trim().ToUpperInvariant()) >= 0;
+        return Array.IndexOf(GdprCountries, countryCode) >= 0;
     }
 }
 }

@@ -4,19 +4,14 @@ using System.Text;
 
 namespace UnityEngine.Analytics
 {
-    public enum AnalyticsResult
-    {
-        Ok
-    }
-
     public static class Analytics
     {
-        public static AnalyticsResult CustomEvent(string customEventName)
+        public static void CustomEvent(string customEventName)
         {
-            return CustomEvent(customEventName, null);
+            CustomEvent(customEventName, null);
         }
 
-        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+        public static void CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {
             StringBuilder line = new StringBuilder("[analytics] ").Append(customEventName);
             if (eventData != null)
@@ -27,7 +22,6 @@ namespace UnityEngine.Analytics
                 }
             }
             Host.Print(line.ToString());
-            return AnalyticsResult.Ok;
         }
     }
 }

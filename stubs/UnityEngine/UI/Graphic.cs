@@ -3,12 +3,7 @@ namespace UnityEngine.UI
 {
     public enum CanvasUpdate
     {
-        Prelayout = 0,
-        Layout = 1,
-        PostLayout = 2,
-        PreRender = 3,
-        LatePreRender = 4,
-        MaxUpdateValue = 5
+        Layout
     }
 
     public abstract class Graphic : MonoBehaviour

@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class ScrollRect : MonoBehaviour, IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
+    public class ScrollRect : MonoBehaviour, IInitializePotentialDragHandler, IBeginDragHandler, IEndDragHandler
     {
         [SerializeField] private RectTransform m_Content;
         [SerializeField] private float m_HorizontalNormalizedPosition;
@@ -40,10 +40,6 @@ namespace UnityEngine.UI
         }
 
         public virtual void OnBeginDrag(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnDrag(PointerEventData eventData)
         {
         }
 

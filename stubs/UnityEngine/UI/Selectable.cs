@@ -46,7 +46,7 @@ namespace UnityEngine.UI
                     return;
                 }
                 m_IsOn = value;
-                if (m_Group != null && m_Group.isActiveAndEnabled && isActiveAndEnabled && (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff)))
+                if (m_Group != null && m_Group.isActiveAndEnabled && isActiveAndEnabled && (m_IsOn || !m_Group.AnyTogglesOn()))
                 {
                     m_IsOn = true;
                     m_Group.NotifyToggleOn(this);
@@ -58,8 +58,6 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : MonoBehaviour
     {
-        public bool allowSwitchOff;
-
         private IEnumerable<Toggle> Toggles => Host.LiveObjects().SelectMany(o => o.GetComponents<Toggle>()).Where(t => t.group == this && t.isActiveAndEnabled);
 
         public void NotifyToggleOn(Toggle toggle)
