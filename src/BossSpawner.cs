@@ -14,9 +14,6 @@ public class BossSpawner
         _poolSystem = poolSystem;
         _resourceLoader = resourceLoader;
         _locationController = locationController;
-
-        // A game over recycles every obstacle; that is not a defeat.
-        EventSystem.Default.AddListener<GameOverEvent>(e => ResetBoss());
     }
 
     public void ResetBoss()

@@ -20,9 +20,9 @@ namespace DG.Tweening
             return new Sequence();
         }
 
-        public static int Kill(object targetOrId)
+        public static void Kill(object targetOrId)
         {
-            return TweenManager.KillAll(targetOrId);
+            TweenManager.KillAll(targetOrId);
         }
 
         internal static float LerpFloat(float from, float to, float t)
@@ -158,9 +158,9 @@ namespace DG.Tweening
             }, endValue, duration, DOTween.LerpFloat, target);
         }
 
-        public static int DOKill(this Component target)
+        public static void DOKill(this Component target)
         {
-            return TweenManager.KillAll(target);
+            TweenManager.KillAll(target);
         }
     }
 }

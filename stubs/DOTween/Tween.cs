@@ -171,18 +171,15 @@ namespace DG.Tweening
             }
         }
 
-        internal static int KillAll(object targetOrId)
+        internal static void KillAll(object targetOrId)
         {
-            int killed = 0;
             foreach (Tween tween in tweens.ToArray())
             {
                 if (tween.active && (ReferenceEquals(tween.target, targetOrId) || Equals(tween.id, targetOrId)))
                 {
                     tween.Stop();
-                    killed++;
                 }
             }
-            return killed;
         }
 
         private static void Update()

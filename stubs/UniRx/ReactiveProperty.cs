@@ -122,13 +122,8 @@ namespace UniRx
     [AttributeUsage(AttributeTargets.Field)]
     public class RangeReactivePropertyAttribute : Attribute
     {
-        public readonly float Min;
-        public readonly float Max;
-
         public RangeReactivePropertyAttribute(float min, float max)
         {
-            Min = min;
-            Max = max;
         }
     }
 

@@ -10,7 +10,6 @@ namespace UniRx
 {
     public interface IScheduler
     {
-        DateTimeOffset Now { get; }
     }
 
     public static class Scheduler

@@ -26,12 +26,6 @@ namespace UnityEngine
             set => localRotation = value;
         }
 
-        public Vector3 eulerAngles
-        {
-            get => rotation.eulerAngles;
-            set => rotation = Quaternion.Euler(value);
-        }
-
         public Transform parent
         {
             get => parentTransform;

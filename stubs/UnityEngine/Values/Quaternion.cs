@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 namespace UnityEngine
 {
     [Serializable]
-    public struct Quaternion : IEquatable<Quaternion>
+    public struct Quaternion
     {
         public float x;
         public float y;
@@ -54,7 +54,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Degrees(ax), Degrees(ay), Degrees(az));
             }
-            set => this = Euler(value);
         }
 
         private static float Degrees(double radians)
@@ -71,23 +70,5 @@ namespace UnityEngine
                 a.w * b.z + a.x * b.y - a.y * b.x + a.z * b.w,
                 a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
         }
-
-        public static Vector3 operator *(Quaternion q, Vector3 v)
-        {
-            float tx = 2f * (q.y * v.z - q.z * v.y);
-            float ty = 2f * (q.z * v.x - q.x * v.z);
-            float tz = 2f * (q.x * v.y - q.y * v.x);
-            return new Vector3(
-                v.x + q.w * tx + q.y * tz - q.z * ty,
-                v.y + q.w * ty + q.z * tx - q.x * tz,
-                v.z + q.w * tz + q.x * ty - q.y * tx);
-        }
-
-        public static bool operator ==(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w > 0.999999f;
-        public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
-
-        public bool Equals(Quaternion other) => x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w);
-        public override bool Equals(object other) => other is Quaternion q && Equals(q);
-        public override int GetHashCode() => HashCode.Combine(x, y, z, w);
     }
 }
