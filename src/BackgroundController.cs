@@ -123,7 +123,7 @@ public class BackgroundController
         _objectLoader.Waves.position = new Vector3(0, _objectLoader.Waves.position.y);
         // Waves are recentred at X 0, so every wave travels the same distance to the edge.
         // Example: distance 1.3 at speed 0.65 loops every 2 seconds.
-        float distanceToLeftScreenSide = Vector3.Distance(new Vector3(wavesLeftEdge, 0), _objectLoader.Waves.position);
+        float distanceToLeftScreenSide = Vector3.Distance(new Vector3(wavesLeftEdge, _objectLoader.Waves.position.y), _objectLoader.Waves.position);
         for (int i = 0; i < _objectLoader.Waves.childCount; i++)
         {
             // SpeedWawes needs one entry per wave child; a zero speed gives an infinite duration.

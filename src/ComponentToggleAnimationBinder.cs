@@ -7,6 +7,7 @@ public class ComponentToggleAnimationBinder : MonoBehaviour
 {
     private Toggle toggle;
     private Animator animator;
+    private CompositeDisposable disposables = new CompositeDisposable();
 
     private void Awake()
     {
@@ -21,6 +22,7 @@ public class ComponentToggleAnimationBinder : MonoBehaviour
         Observable.EveryUpdate()
             .Select(_ => toggle.isOn)
             .ToReactiveProperty()
+            .AddTo(disposables)
             .ReplaceFirst(delegate
             {
                 // Plays the On or Off state from its start (layer 0, time 0), snapping instead of
@@ -28,11 +30,12 @@ public class ComponentToggleAnimationBinder : MonoBehaviour
                 var name = toggle.isOn ? "On" : "Off";
                 animator.Play(name, 0, 0);
                 animator.SetBool("IsOn", toggle.isOn);
-            }).Subscribe(value => animator.SetBool("IsOn", value));
+            }).Subscribe(value => animator.SetBool("IsOn", value))
+            .AddTo(disposables);
     }
 
     private void OnDisable()
     {
-
+        disposables.Clear();
     }
 }

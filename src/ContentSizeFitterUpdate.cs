@@ -12,7 +12,7 @@ public class ContentSizeFitterUpdate : MonoBehaviour
     {
         tr = GetComponent<RectTransform>();
 
-        currentWidth = GetWidth();
+        currentWidth = tr.rect.width;
     }
 
     // Update is called once per frame

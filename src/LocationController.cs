@@ -76,7 +76,6 @@ public class LocationController : Zenject.IInitializable
     /// </summary>
     private void UpdateQueueLocation()
     {
-        var sortedPool = new LinkedList<Location>();
         var unlockedLocations = _locationPool.Values.Where(location => location.Access == LocationAccess.Unlock)
             .ToList();
 
@@ -91,11 +90,11 @@ public class LocationController : Zenject.IInitializable
         {
             if (unlockedLocations.Count != 0)
             {
-                _locationRotation.AddLast(GetNecessaryLocation(sortedPool, unlockedLocations));
+                _locationRotation.AddLast(GetNecessaryLocation(_locationRotation, unlockedLocations));
             }
             else
             {
-                _locationRotation.AddLast(GetNecessaryLocation(sortedPool, lockedLocations));
+                _locationRotation.AddLast(GetNecessaryLocation(_locationRotation, lockedLocations));
             }
         }
     }
@@ -158,8 +157,7 @@ public class LocationController : Zenject.IInitializable
         LinkedList<Location> locationPool,
         List<Location> locations)
     {
-        // The sortedPool passed in from UpdateQueueLocation is never filled, so this condition is
-        // always false and the wanted type is always Basic.
+        // The wanted type is the other one than that of the last location queued, Basic first.
         var necessaryType = locationPool.Count != 0
             ? locationPool.Last.Value.Type == LocationType.Basic ? LocationType.Hard : LocationType.Basic
             : LocationType.Basic;

@@ -180,6 +180,7 @@ public class PlayerController : MonoBehaviour, IEventListener{
         // after that.
         SetSpeedScale(0.7f);
         _playerSlowMo = true;
+        _slowMoDur = 0f;
     }
 
     public void SelectCharacter(CharacterType type)
@@ -359,6 +360,13 @@ public class PlayerController : MonoBehaviour, IEventListener{
 
     public void Unsubscribe()
     {
+        EventSystem.Default.RemoveListener<EventBonusActivate>(OnBonusActivate);
+        EventSystem.Default.RemoveListener<EventBonusDeactivate>(OnBonusDeactivate);
+    }
 
+    private void OnDestroy()
+    {
+        EasyTouch.On_TouchStart -= OnTouch;
+        Unsubscribe();
     }
 }

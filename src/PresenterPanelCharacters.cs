@@ -62,7 +62,8 @@ public class PresenterPanelCharacters : PanelPresenter
         // without notifying this panel.
         Observable.EveryUpdate()
             .Select(_ => skin.IsCharacterUnlocked(selectedSkin.Type))
-            .Subscribe(x => mayShowContinueArea = x);
+            .Subscribe(x => mayShowContinueArea = x)
+            .AddTo(this);
 
         // Fires only when the flag flips, so the continue area and buy buttons are toggled once
         // per change rather than every frame.
@@ -79,7 +80,8 @@ public class PresenterPanelCharacters : PanelPresenter
         // count.
         this.ObserveEveryValueChanged(_ => bank.CountCoins.Value)
             .ReplaceFirst(() => { BankLabel.text = bank.CountCoins.Value.ToString(); })
-            .Subscribe(x => { BankLabel.Tween(x, chunks: 20); });
+            .Subscribe(x => { BankLabel.Tween(x, chunks: 20); })
+            .AddTo(Lifecycle.activeScreen);
 
         CharacterSkinIngame.gameObject.SetActive(true);
 

@@ -46,7 +46,7 @@ public class PresenterPanelMainMenu : PanelPresenter
         BestScore.text = score.Best.ToString();
         LastScore.text = score.Last.ToString();
 
-        // Bound on every enable; most subscriptions end with the active screen.
+        // Bound on every enable; the subscriptions end with the active screen.
         Bind();
     }
 
@@ -86,7 +86,7 @@ public class PresenterPanelMainMenu : PanelPresenter
         this.ObserveEveryValueChanged(_ => bank.CountCoins.Value).Subscribe(soft =>
         {
             CountCoins.text = string.Format("<sprite=0> {0}", soft);
-        });
+        }).AddTo(Lifecycle.activeScreen);
 
         effects.CooldownTime
             .Subscribe(value =>

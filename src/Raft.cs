@@ -35,14 +35,13 @@ public class Raft
 
 		CurrentMass = new ReactiveProperty<float>(settings.MinMass);
 
-		// Every frame, spin is clamped to the range 0 to MaxAngularVelocity, so counterclockwise
-		// (negative) rotation is removed entirely.
+		// Every frame, spin either way is clamped to MaxAngularVelocity.
 		Observable
 			.EveryUpdate()
 			.Select(_ => rb.angularDrag)
 			.Subscribe(value =>
 			{
-				rb.angularVelocity = Mathf.Clamp(rb.angularVelocity, 0f, settings.MaxAngularVelocity);
+				rb.angularVelocity = Mathf.Clamp(rb.angularVelocity, -settings.MaxAngularVelocity, settings.MaxAngularVelocity);
 			});
 
 		// ReactiveProperty emits its current value on subscribe, so rb.mass is set to MinMass

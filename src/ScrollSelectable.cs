@@ -51,7 +51,8 @@ public class ScrollSelectable : ScrollRect, IClickReciever
         CurrentElement = Observable.EveryUpdate()
             .Where(_ => IsSlowEnough.Value)
             .Select(_ => GetClosestElement())
-            .ToReactiveProperty();
+            .ToReactiveProperty()
+            .AddTo(this);
 
         this.ObserveEveryValueChanged(_ => CurrentElement.Value)
             .Where(_ => OnElementSelect != null)
@@ -127,7 +128,7 @@ public class ScrollSelectable : ScrollRect, IClickReciever
     private void StickToBoundary()
     {
         sequence.Kill();
-        sequence.Append(
+        sequence = DOTween.Sequence().Append(
                 DOTween.To
                 (() => horizontalNormalizedPosition, x => horizontalNormalizedPosition = x, ClampedNormalizedPosition, DurationStick)
                 .SetEase(EaseStick)
@@ -137,7 +138,7 @@ public class ScrollSelectable : ScrollRect, IClickReciever
     private void StickToClosestElement()
     {
         sequence.Kill();
-        sequence.Append(
+        sequence = DOTween.Sequence().Append(
         DOTween.To
             (() => horizontalNormalizedPosition, x => horizontalNormalizedPosition = x, ClosestElementPos(ClampedNormalizedPosition), DurationStick)
             .SetEase(EaseStick)
@@ -147,7 +148,7 @@ public class ScrollSelectable : ScrollRect, IClickReciever
     private void StickToElement(int elementID)
     {
         sequence.Kill();
-        sequence.Append(
+        sequence = DOTween.Sequence().Append(
         DOTween.To
             (() => horizontalNormalizedPosition, x => horizontalNormalizedPosition = x, GetPositionByElementID(elementID), DurationStick)
             .SetEase(EaseStick)

@@ -71,9 +71,8 @@ public class SlotView
 
     public SlotView FlowContent(Action OnCompleted)
     {
-        // Appends to the one sequence made in Initialize, so repeated calls queue up one after
-        // another instead of running at once.
-        sequence.Append(SlotContent.transform.DOMove(_flowTarget.position, .5f)
+        // A new sequence each call: one that has started or been killed takes no more tweens.
+        sequence = DOTween.Sequence().Append(SlotContent.transform.DOMove(_flowTarget.position, .5f)
             .OnComplete(() => {
                 // The content snaps back to its start position before the callback runs, so the
                 // callback sees the slot in its rest place.

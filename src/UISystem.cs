@@ -94,6 +94,11 @@ public class UISystem : MonoBehaviour, IEventListener
     }
     public void Unsubscribe()
     {
-
+        EventSystem.Default.RemoveListener<OpenPanelEvent>(OpenPanel);
+        EventSystem.Default.RemoveListener<ClosePanelEvent>(CloseCurrentPanel);
+    }
+    private void OnDestroy()
+    {
+        Unsubscribe();
     }
 }

@@ -76,7 +76,7 @@ public class LocationTests
     }
 
     [Fact]
-    public void GravityAndRaftMassRiseWithEachBossUpToTheirMaxAndGameOverSetsThemBack()
+    public void GravityAndRaftMassRiseWithEachBossUpToTheirMaxAndGameOverSetsThemBackAndTheRaftSpinsBothWays()
     {
         var raft = new GameObject("Raft") { tag = "Raft" }.AddComponent<Rigidbody2D>();
         var gravity = new Gravity(new Gravity.Settings { ScaleBase = 1, ScaleMax = 1.5f, ScaleIncreaseRate = 0.25f, MassReducePower = 2 });
@@ -93,5 +93,10 @@ public class LocationTests
 
         Assert.Equal(new[] { (1.25f, 1.75f), (1.5f, 2f), (1.5f, 2f) }, seen);
         Assert.Equal((1f, 1f), (gravity.CurrentGravityScale.Value, raft.mass));
+
+        // Spin either way is held to the raft's top angular velocity.
+        raft.angularVelocity = -15;
+        Host.Wait(0.02);
+        Assert.Equal(-10, raft.angularVelocity);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UniRx (Unity reactive extensions): CompositeDisposable and AddTo, handing on to System.Reactive.
+// Stand-in for UniRx (Unity reactive extensions): CompositeDisposable and AddTo (to a container, or until a component is destroyed), handing on to System.Reactive.
 extern alias Rx;
 
 using System;
@@ -31,6 +31,13 @@ namespace UniRx
             where T : IDisposable
         {
             container.Add(disposable);
+            return disposable;
+        }
+
+        public static T AddTo<T>(this T disposable, UnityEngine.Component component)
+            where T : IDisposable
+        {
+            component.ObserveEveryValueChanged(_ => 0).DoOnCompleted(disposable.Dispose).Subscribe();
             return disposable;
         }
     }

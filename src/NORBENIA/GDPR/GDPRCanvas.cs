@@ -60,6 +60,7 @@ public class GDPRCanvas : MonoBehaviour {
     {
         if (isShow)
         {
+            actionAfterClose += calback;
             return;
         }
 
