@@ -101,7 +101,7 @@ public class SpawnController
             generationData.Value.GenerationType = GenerationType.Random;
             generationData.Value.BossPackID = -1;
             generationData.Value.ID = i;
-            _bonusController.Spawn(_spawnObjectPositions[UnityEngine.Random.Range(0, _spawnCoinPositions.Length)].position);
+            _bonusController.Spawn(_spawnCoinPositions[UnityEngine.Random.Range(0, _spawnCoinPositions.Length)].position);
             var positionTransform = _spawnObjectPositions[Random.Range(0, _spawnObjectPositions.Length)];
             // Rerolls until the position differs from the last one; with fewer than two positions
             // this never ends.
@@ -115,7 +115,7 @@ public class SpawnController
             if (_currentCountCoin == 0) continue;
             yield return Observable.Timer(TimeSpan.FromSeconds(_hardController.Delay / 2)).ToYieldInstruction();
             obstacle = _poolSystem.Spawn(PoolableType.Coin);
-            obstacle.SetPosition(_spawnObjectPositions[Random.Range(0, _spawnCoinPositions.Length)].position);
+            obstacle.SetPosition(_spawnCoinPositions[Random.Range(0, _spawnCoinPositions.Length)].position);
             // Coin value uses the bank multiplier current at spawn time.
             obstacle.Transform.GetComponent<ComponentCash>().Multiplier = _bank.ResourceMultiplier;
             _currentCountCoin--;
@@ -174,10 +174,11 @@ public class SpawnController
         }
 
         _spawnCoinPositions = new Transform[3];
-        for (int i = 2; i < _spawnCoinPositions.Length - 1; i++)
+        // Coins and bonuses fall from the three children from the third on.
+        for (int i = 2; i < _spawnCoinPositions.Length + 2; i++)
         {
             var position = transform.GetChild(i);
-            _spawnObjectPositions[i] = position;
+            _spawnCoinPositions[i - 2] = position;
         }
     }
 }

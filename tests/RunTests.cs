@@ -58,7 +58,7 @@ public class RunTests
     public void ACoinAddsItsValueTimesTheMultiplier()
     {
         var output = GameRun.Run(GameRun.Consent + Play + "wait 3\n" + Spin + CloseWheel + PlayAgain
-            + Taps("35 55 55 6 6 70 70 70 70 70 70") + "wait 0.4\nscreen\nwait 0.5\nscreen\n");
+            + Taps("35 55 55 6 6 70 70 70 70 70") + "wait 0.2\nscreen\nwait 0.5\nscreen\n");
 
         Assert.Contains("[log] Apply EffectResourceMultiply", output);
         var run = Parts(output, PlayAgain);
@@ -90,7 +90,7 @@ public class RunTests
         // Shielded, the player stands at the raft's end under a red meteor that misses the raft: it
         // bursts on the player (DeathBurn, not the water's DeathDrown), who lives on.
         var shield = GameRun.Run(GameRun.Consent + Play + "wait 3\n" + Spin + Spin + CloseWheel + PlayAgain
-            + Taps("41 82 82 82 82 82 37 37 82") + "screen\n" + Taps("11 11") + "wait 0.05\nscreen\n" + Taps("82 82 64 14"));
+            + Taps("33 69 72 69 68 68 66 70 70 67 68 70 72 72 90 73 69") + "screen\n" + Taps("69") + "wait 0.05\nscreen\n" + Taps("70 71 67 67"));
         var parts = Parts(shield, PlayAgain);
         Assert.Contains("[sound] Shield", parts[0]);
         Assert.Contains("[sound] DeathBurn", parts[1]);
@@ -100,9 +100,9 @@ public class RunTests
     [Fact]
     public void BonusesComeAfterTheCooldownTakeTurnsAndEndInTimeOrAtDeath()
     {
-        const string toSecondSlowMotion = "104 89 89 22 22 71 43 43 71 71 71 38 71 71 71 54";
-        var output = GameRun.Run(GameRun.Consent + SlowMotionAndShield + PlayAgain + Taps("36 70 70 70 70 70 70") + "screen\n"
-            + Taps("30 30 70 276 280") + "screen\n" + Taps(toSecondSlowMotion + " 134 280 34 34 178 71 71 71 38 38 71"));
+        const string toSecondSlowMotion = "268 239 106 51 70 88 67 54 38 44 57 52 52 55 56 69 63 59";
+        var output = GameRun.Run(GameRun.Consent + SlowMotionAndShield + PlayAgain + Taps("22 39 44 58 63 78 60 60") + "screen\n"
+            + Taps("55 48 46 38 44 74") + "screen\n" + Taps(toSecondSlowMotion + " 65 259 257 116 64 64 56 64 66"));
 
         var run = Parts(output, PlayAgain);
         Assert.DoesNotContain("[sound] Time", run[0]);
@@ -113,7 +113,7 @@ public class RunTests
         Assert.Equal("[log] False,[sound] Shield,[sound] Time,[log] True,[log] False,[sound] Shield", string.Join(",", bonusLines));
 
         // Dying while slow motion runs ends it with the run, before its ten seconds.
-        var death = GameRun.Run(GameRun.Consent + SlowMotionAndShield + PlayAgain + Taps("36 70 70 70 70 70 70 30 30 70 276 280 " + toSecondSlowMotion) + "wait 1\nwait 8\n");
+        var death = GameRun.Run(GameRun.Consent + SlowMotionAndShield + PlayAgain + Taps("22 39 44 58 63 78 60 60 55 48 46 38 44 74 " + toSecondSlowMotion) + "wait 1\nwait 8\n");
         Assert.Contains("[sound] Time\n[log] True", death.After("wait 1"));
         Assert.Contains("RoundEnd", death.After("wait 8"));
         Assert.Contains("[log] False", death.After("wait 8"));
