@@ -7,8 +7,8 @@ public class FactoryMain
 	{
 		// The prefab path comes from the enum name, so each Effects value needs a prefab at
 		// Resources/Prefabs/Bonus/<name>.
-		var prefabInstantiate = UnityEngine.Object.Instantiate(Resources.Load($"Prefabs/Bonus/{effectType}")) as GameObject;
-		var instance = prefabInstantiate.GetComponent<Bonus>();
+		var gameObject = UnityEngine.Object.Instantiate(Resources.Load($"Prefabs/Bonus/{effectType}")) as GameObject;
+		var instance = gameObject.GetComponent<Bonus>();
 		instance.EffectType = effectType;
 		instance.Initialize();
 		return instance;

@@ -13,13 +13,13 @@ public class FitterScaleAspect : MonoBehaviour
 
         bool isVertical = (trWidth < trHeight);
 
-        float futureValue = (isVertical) ? trWidth : trHeight;
+        float ownValue = (isVertical) ? trWidth : trHeight;
 
         float valueToCompare = (isVertical) ? parentTr.rect.width : parentTr.rect.height;
 
         // Clamp01 caps the factor at 1, so a child 200 wide in a parent 100 wide gets 0.5, while a
         // smaller child stays at 1.
-        return Mathf.Clamp01(valueToCompare / futureValue);
+        return Mathf.Clamp01(valueToCompare / ownValue);
     }
 
     private void OnEnable()

@@ -1,8 +1,7 @@
+using System;
 using HedgehogTeam.EasyTouch;
 using UniRx;
 using UnityEngine;
-
-using ms = System.TimeSpan;
 
 /// <summary>
 /// Runs the session lifecycle: start, death, revive, game over, location switches and the
@@ -143,7 +142,7 @@ public class GameController : IEventListener, Zenject.ITickable, Zenject.IInitia
         _profile.Score.StopScore();
 
         // The one-second delay lets the death effect play before the menus open.
-        Observable.Timer(ms.FromSeconds(delay))
+        Observable.Timer(TimeSpan.FromSeconds(delay))
             .Subscribe(_ =>
             {
                 PanelType panelType;
@@ -186,7 +185,7 @@ public class GameController : IEventListener, Zenject.ITickable, Zenject.IInitia
         _locationController.FirstLocation();
     }
 
-    private void OnSwitchLocation(BossDefeatedEvent switchLocationEvent)
+    private void OnSwitchLocation(BossDefeatedEvent bossDefeatedEvent)
     {
         _locationController.NextLocation();
         _spawnController.ResetSpawner();

@@ -37,7 +37,7 @@ public class Gravity
             {
                 // Copied every frame, so changes to MassReducePower in settings take effect while
                 // running.
-                ComponentGravityModifier.MassReducePower = settings.MassReducePower;;
+                ComponentGravityModifier.MassReducePower = settings.MassReducePower;
             });
 
         CurrentGravityScale = new FloatReactiveProperty(settings.ScaleBase);
@@ -66,9 +66,8 @@ public class Gravity
     
     private void Increase()
     {
-        float tempScale = CurrentGravityScale.Value;
         // With base 1, rate 0.5 and max 2, boss defeats give 1.5, then 2, then 2. The clamp also
         // lifts any value below ScaleBase.
-        CurrentGravityScale.Value = Mathf.Clamp(tempScale + settings.ScaleIncreaseRate, settings.ScaleBase, settings.ScaleMax);
+        CurrentGravityScale.Value = Mathf.Clamp(CurrentGravityScale.Value + settings.ScaleIncreaseRate, settings.ScaleBase, settings.ScaleMax);
     }
 }

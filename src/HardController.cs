@@ -1,7 +1,6 @@
+using System;
 using UniRx;
 using UnityEngine;
-
-using ms = System.TimeSpan;
 
 /// <summary>
 /// Derives obstacle count, coin count and spawn delay from the progress through the current
@@ -50,6 +49,6 @@ public class HardController
         LocationTimer.Value = 0;
         // Each write echoes back one second later and increments the timer, giving a count in
         // seconds. The earlier count is disposed first, so only one echo runs.
-        _timerDisposable = LocationTimer.Delay(ms.FromSeconds(1)).Subscribe(_ => LocationTimer.Value++);
+        _timerDisposable = LocationTimer.Delay(TimeSpan.FromSeconds(1)).Subscribe(_ => LocationTimer.Value++);
     }
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using ms = System.TimeSpan;
 
 /// <summary>
 /// Holds the order of locations as a linked list and moves through it, unlocking each one as it is
@@ -101,8 +100,7 @@ public class LocationController : Zenject.IInitializable
 
     public Location FirstLocation()
     {
-        var current = _locationRotation.First;
-        _currentLocation = current;
+        _currentLocation = _locationRotation.First;
 
         _currentLocation.Value.Resetlocation();
 
@@ -119,9 +117,7 @@ public class LocationController : Zenject.IInitializable
             return _currentLocation.Value;
         }
 
-        var next = _currentLocation.Next;
-
-        SwitchLocation(next);
+        SwitchLocation(_currentLocation.Next);
 
         if (_currentLocation.Value.Access == LocationAccess.Lock)
         {
@@ -144,22 +140,20 @@ public class LocationController : Zenject.IInitializable
             return;
         }
 
-        var next = location;
-
         _currentLocation.Value.DisableLocation();
 
-        _currentLocation = next;
+        _currentLocation = location;
 
         _currentLocation.Value.EnableLocation();
     }
 
     private Location GetNecessaryLocation(
-        LinkedList<Location> locationPool,
+        LinkedList<Location> locationRotation,
         List<Location> locations)
     {
         // The wanted type is the other one than that of the last location queued, Basic first.
-        var necessaryType = locationPool.Count != 0
-            ? locationPool.Last.Value.Type == LocationType.Basic ? LocationType.Hard : LocationType.Basic
+        var necessaryType = locationRotation.Count != 0
+            ? locationRotation.Last.Value.Type == LocationType.Basic ? LocationType.Hard : LocationType.Basic
             : LocationType.Basic;
 
         var necessaryLocation = locations.FirstOrDefault(location => location.Type == necessaryType);

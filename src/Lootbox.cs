@@ -52,8 +52,7 @@ public class Lootbox
             return null;
         }
         Debug.Log("Open 2");
-        var cashCollectEvent = new CashCollectEvent(cash, IncomeSource.Lootbox);
-        EventSystem.Default.Queue(cashCollectEvent);
+        EventSystem.Default.Queue(new CashCollectEvent(cash, IncomeSource.Lootbox));
         StartCooldown();
         return this;
     }

@@ -4,7 +4,6 @@ using HedgehogTeam.EasyTouch;
 using UniRx;
 using UnityEngine;
 using Object = System.Object;
-using ms = System.TimeSpan;
 using Random = UnityEngine.Random;
 using Vector3 = UnityEngine.Vector3;
 using Spine.Unity;
@@ -116,7 +115,7 @@ public class PlayerController : MonoBehaviour, IEventListener{
 
                 // The danger event fires after 0.15 seconds, and only if the player is still alive
                 // then.
-                Observable.Timer(ms.FromSeconds(0.15f))
+                Observable.Timer(TimeSpan.FromSeconds(0.15f))
                     .Where(_ => health.IsAlive)
                     .Subscribe(_ =>
                     {
@@ -204,7 +203,7 @@ public class PlayerController : MonoBehaviour, IEventListener{
 
         var particle = _poolSystem.Spawn(PoolableType.ParticleExplosionPlayer);
         particle.SetPosition(transform.position);
-        Observable.Timer(ms.FromSeconds(1d)).Subscribe(_ => _poolSystem.Recycle(particle));
+        Observable.Timer(TimeSpan.FromSeconds(1d)).Subscribe(_ => _poolSystem.Recycle(particle));
 
         SetActive(false);
 
