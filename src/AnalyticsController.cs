@@ -98,10 +98,10 @@ public class AnalyticsController
         AppsFlyer.trackEvent(eventName, eventName);
     }
 
-    private static Dictionary<string, object> EventParams(string value, object obj)
+    private static Dictionary<string, object> EventParams(string key, object value)
     {
         Dictionary<string, object> eventParams = new Dictionary<string, object>();
-        eventParams.Add(value, obj);
+        eventParams.Add(key, value);
         return eventParams;
     }
 }
@@ -120,9 +120,9 @@ internal static class AnalyticExtensions
         }
         return result;
     }
-    public static Dictionary<string, object> And(this Dictionary<string, object> dict, string value, object obj)
+    public static Dictionary<string, object> And(this Dictionary<string, object> dict, string key, object value)
     {
-        dict.Add(value, obj);
+        dict.Add(key, value);
         return dict;
     }
     public static string ToVerboseString(this Dictionary<string, object> dict)
@@ -130,8 +130,8 @@ internal static class AnalyticExtensions
         string result = string.Empty;
         foreach(var kvp in dict)
         {
-            string key = " { "+kvp.Key+" : "+kvp.Value+" } ";
-            result += Environment.NewLine+key;
+            string entry = " { "+kvp.Key+" : "+kvp.Value+" } ";
+            result += Environment.NewLine+entry;
         }
         return result;
     }

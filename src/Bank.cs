@@ -43,10 +43,7 @@ public class Bank
 
     public bool Has(int amount) => CountCoins.Value >= amount;
 
-    /// <summary>
-    /// True when the balance is below the value, despite the name.
-    /// </summary>
-    public bool IsEnoughCoins(int value) => CountCoins.Value - value < 0 ;
+    public bool IsNotEnoughCoins(int value) => CountCoins.Value - value < 0 ;
 
     private bool Change(int amount)
     {

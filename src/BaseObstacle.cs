@@ -139,9 +139,9 @@ public class BaseObstacle : MonoBehaviour, IPoolable
         this.transform.position = position;
     }
 
-    static PoolableType GetParticlePoolableType(PoolableType ObstacleType)
+    static PoolableType GetParticlePoolableType(PoolableType type)
     {
-        switch (ObstacleType)
+        switch (type)
         {
             case PoolableType.MeteorRed:
                 return PoolableType.ParticleExplosionRed;

@@ -165,25 +165,23 @@ public class ObjectPoolSystem
 
 	public int CountPooled(PoolableType type)
 	{
-		if (_pooledObjects.TryGetValue(type, out var pooledObject))
+		if (_pooledObjects.TryGetValue(type, out var pooledObjects))
 		{
-			return pooledObject.Count;
+			return pooledObjects.Count;
 		}
 		return 0;
 	}
 
 	public int CountSpawned(PoolableType type)
 	{
-		var count = _spawnedObjects.Values.Count(instancePrefab => type == instancePrefab);
-		return count;
+		return _spawnedObjects.Values.Count(spawnedType => type == spawnedType);
 	}
 
 	public IEnumerable<IPoolable> GetSpawned(PoolableType type)
 	{
 		// A lazy query over live keys; finish enumerating before spawning or recycling, which
 		// change the dictionary.
-		var list = _spawnedObjects.Keys.Where(obj => obj.Type == type);
-		return list;
+		return _spawnedObjects.Keys.Where(obj => obj.Type == type);
 	}
 
 	public List<IPoolable> GetObjects(PoolableType type)

@@ -8,11 +8,11 @@ public class ParticleObject : IPoolable
 {
     private Transform _particleTransform;
     
-    public ParticleObject(string titleObject, PoolableType type, ObjectPoolSystem poolSystem)
+    public ParticleObject(string prefabName, PoolableType type, ObjectPoolSystem poolSystem)
     {
         Type = type;
         // A wrong name makes Resources.Load return null, and Instantiate then throws.
-        GameObject goParticle = Object.Instantiate(Resources.Load("Prefabs/" + titleObject)) as GameObject;
+        GameObject goParticle = Object.Instantiate(Resources.Load("Prefabs/" + prefabName)) as GameObject;
         _particleTransform = goParticle.transform;
     }
 

@@ -1,10 +1,7 @@
 using System;
-using DG.Tweening;
 using HedgehogTeam.EasyTouch;
 using UniRx;
 using UnityEngine;
-using Object = System.Object;
-using Random = UnityEngine.Random;
 using Vector3 = UnityEngine.Vector3;
 using Spine.Unity;
 
@@ -55,9 +52,9 @@ public class PlayerController : MonoBehaviour, IEventListener{
 
         // Swaps the skeleton whenever the selected character in the profile changes.
         this.ObserveEveryValueChanged(x => skin.SelectedCharacterName)
-                  .Subscribe(a =>
+                  .Subscribe(character =>
                   {
-                      SelectCharacter(a);
+                      SelectCharacter(character);
                   });
         Subscribe();
     }
@@ -141,7 +138,7 @@ public class PlayerController : MonoBehaviour, IEventListener{
 
             case "Obstacle":
                 
-                var obstacleType = collisionObject.GetComponent<BaseObstacle>().Effect;
+                var effect = collisionObject.GetComponent<BaseObstacle>().Effect;
 
                 // An active shield skips every obstacle effect, including turns and stasis.
                 if (_isActiveShield)
@@ -149,7 +146,7 @@ public class PlayerController : MonoBehaviour, IEventListener{
                     break;
                 }
 
-                switch (obstacleType)
+                switch (effect)
                 {
                     case Effects.Damage:
                              Death(DeathContext.Ground, collisionObject.GetComponent<ComponentGenerationData>().Value);
@@ -203,7 +200,7 @@ public class PlayerController : MonoBehaviour, IEventListener{
 
         var particle = _poolSystem.Spawn(PoolableType.ParticleExplosionPlayer);
         particle.SetPosition(transform.position);
-        Observable.Timer(TimeSpan.FromSeconds(1d)).Subscribe(_ => _poolSystem.Recycle(particle));
+        Observable.Timer(TimeSpan.FromSeconds(deathPlayerDelay)).Subscribe(_ => _poolSystem.Recycle(particle));
 
         SetActive(false);
 
@@ -233,7 +230,7 @@ public class PlayerController : MonoBehaviour, IEventListener{
     private void Update()
     {
         // Runs before the active check so the effects keep following the player.
-        effectsRoot.transform.position = transform.position;
+        effectsRoot.position = transform.position;
 
         if (!gameObject.activeSelf)
         {
@@ -251,7 +248,7 @@ public class PlayerController : MonoBehaviour, IEventListener{
         _rigidbody2D.position += new Vector2(_direction.x, _direction.y) * speed * Time.deltaTime * _speedScale;
 
         if (_playerSlowMo)
-            _slowMoDur += 1f * Time.deltaTime;
+            _slowMoDur += Time.deltaTime;
 
         if (_slowMoDur > _maxSlowMoDur)
         {
@@ -271,9 +268,7 @@ public class PlayerController : MonoBehaviour, IEventListener{
     {
         // A direction of 0 flips the current facing; any other value sets the x scale to that
         // value.
-        Vector3 newScale = xDirection == 0 ? new Vector3(-transform.localScale.x, 1f) : new Vector3(xDirection, 1f);
-
-        transform.localScale = newScale;
+        transform.localScale = xDirection == 0 ? new Vector3(-transform.localScale.x, 1f) : new Vector3(xDirection, 1f);
     }
 
     public void ActivateShield()

@@ -42,10 +42,10 @@ public class PresenterPanelCharacters : PanelPresenter
         {
             CharacterContext node = settings.SkinSetup.CharacterNodes[i];
 
-            CharacterSkinUI CharacterSkinUI = Instantiate(CharacterSkinUIPrefab, ScrollSelectable.content).GetComponent<CharacterSkinUI>();
-            CharacterSkinUI.NameLabel.text = node.Name;
-            CharacterSkinUI.CharacterImage.sprite = node.Thumbnail;
-            characterSkinUIPresenters.Add(new CharacterSkinUIPresenter(CharacterSkinUI, node, skin.CharacterByType(node.Type), AdLabel));
+            CharacterSkinUI characterSkinUI = Instantiate(CharacterSkinUIPrefab, ScrollSelectable.content).GetComponent<CharacterSkinUI>();
+            characterSkinUI.NameLabel.text = node.Name;
+            characterSkinUI.CharacterImage.sprite = node.Thumbnail;
+            characterSkinUIPresenters.Add(new CharacterSkinUIPresenter(characterSkinUI, node, skin.CharacterByType(node.Type), AdLabel));
         }
 
         // The initial selection comes from the saved character's ID, and the callback only records
@@ -120,8 +120,8 @@ public class PresenterPanelCharacters : PanelPresenter
     /// </summary>
     private void DisplayAddittionalCurrencyButton(Currency currency)
     {
-        var value = currency == Currency.Hard;
-        AdLabel.transform.parent.gameObject.SetActive(!value);
+        var isHard = currency == Currency.Hard;
+        AdLabel.transform.parent.gameObject.SetActive(!isHard);
     }
 
     public void StartGameButton()

@@ -69,7 +69,7 @@ public class PresenterPanelMainMenu : PanelPresenter
             .Where(state => state == LootboxState.Available || state == LootboxState.Processing)
             .Subscribe(state =>
             {
-                MayShowLootbox = state == LootboxState.Available ? true : false;
+                MayShowLootbox = state == LootboxState.Available;
             })
             .AddTo(Lifecycle.activeScreen);
 

@@ -71,11 +71,11 @@ public class PresenterPanelSpin : PanelPresenter
         slotPresenters = new PresenterSlot[count];
         for (int i = 0; i < count; i++)
         {
-            SlotView iSlot = _slots[i].Initialize(this.effectsSettings.Map, BonusDurationText.transform);
+            SlotView slotView = _slots[i].Initialize(this.effectsSettings.Map, BonusDurationText.transform);
 
             Slot slotModel = profile.Spin.Slots[i];
 
-            slotPresenters[i] = new PresenterSlot(iSlot, slotModel, CoinMultiplyerText, profile);
+            slotPresenters[i] = new PresenterSlot(slotView, slotModel, CoinMultiplyerText, profile);
         }
     }
 

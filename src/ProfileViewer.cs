@@ -9,7 +9,7 @@ public class ProfileViewer : MonoBehaviour {
 	/// Zenject calls this after construction and replaces any inspector-assigned Profile.
 	/// </summary>
 	[Inject]
-	public void GetProfile(Profile profile) {
+	public void Construct(Profile profile) {
 		Debug.Log(profile.Language.CurrentLanguage);
 		this.profile = profile;
 	}

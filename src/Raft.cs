@@ -30,8 +30,8 @@ public class Raft
 		EventSystem.Default.AddListener<GameOverEvent>(OnGameOver);
 		// Needs an object tagged "Raft" in the scene when constructed; otherwise the next line
 		// throws on null.
-		GameObject player = GameObject.FindGameObjectWithTag("Raft");
-		rb = player.GetComponent<Rigidbody2D>();
+		GameObject raft = GameObject.FindGameObjectWithTag("Raft");
+		rb = raft.GetComponent<Rigidbody2D>();
 
 		CurrentMass = new ReactiveProperty<float>(settings.MinMass);
 
@@ -57,9 +57,8 @@ public class Raft
 
 	private void OnBossDefeat(BossDefeatedEvent e)
 	{
-		float Mass = CurrentMass.Value;
 		// Example: MinMass 1, MaxMass 3, rate 0.5 gives 1, 1.5, 2, 2.5, 3, 3 over successive
 		// defeats.
-		CurrentMass.Value = Mathf.Clamp(Mass + settings.MassIncreaseRate, settings.MinMass, settings.MaxMass);
+		CurrentMass.Value = Mathf.Clamp(CurrentMass.Value + settings.MassIncreaseRate, settings.MinMass, settings.MaxMass);
 	}
 }

@@ -85,9 +85,8 @@ public class ResourceLoader : MonoBehaviour
     private void CreateBonusPool()
     {
         BonusPool = new BonusPool();
-        Bonus bonus=null;
         GameObject bonusContainer = new GameObject("Bonuses");
-        bonus = FactoryMain.CreateBonus(Effects.SlowMotion);
+        var bonus = FactoryMain.CreateBonus(Effects.SlowMotion);
         bonus.gameObject.SetActive(false);
         bonus.transform.SetParent(bonusContainer.transform);
         // Dictionary.Add throws on a duplicate key, so calling this twice without the reset above
@@ -111,7 +110,6 @@ public class ResourceLoader : MonoBehaviour
     }
     private void CreateCharacterPool()
     {
-        CharacterContext context = null;
         // Assumes CharacterType values run from 0 to count minus 1 with no gaps, since the index
         // is cast straight to the enum.
         for (int i = 0; i < System.Enum.GetNames(typeof(CharacterType)).Length; i++)
@@ -119,7 +117,7 @@ public class ResourceLoader : MonoBehaviour
            
             // First throws if ObjectLoader.Characters has no entry for a type, so every type needs
             // a matching context.
-            context = ObjectLoader.Characters.First(x => x.Type == (CharacterType)i);
+            var context = ObjectLoader.Characters.First(x => x.Type == (CharacterType)i);
             CharacterPool.Add((CharacterType)i, context);
 
         }
