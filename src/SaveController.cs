@@ -30,8 +30,7 @@ public class SaveController : IPause, IQuit
             var info = saveService.Load<ProfileData>();
             if (info.Result == SaveService.LoadResult.Success)
             {
-                var profileData = info.Obj;
-                MapProfileToData(profileData);
+                MapDataToProfile(info.Obj);
             }
             else
             {
@@ -45,15 +44,15 @@ public class SaveController : IPause, IQuit
     private void SaveData()
     {
         ProfileData data = new ProfileData();
-        MapDataToProfile(data);
+        MapProfileToData(data);
         saveService.Save(data);
     }
 
     /// <summary>
-    /// Copies the live profile into data for saving. MapProfileToData does the reverse, so a field
+    /// Copies the live profile into data for saving. MapDataToProfile does the reverse, so a field
     /// added to one must be added to the other.
     /// </summary>
-    private void MapDataToProfile(ProfileData data)
+    private void MapProfileToData(ProfileData data)
     {
         data.CountCoins = _profile.Bank.CountCoins.Value;
 
@@ -92,7 +91,7 @@ public class SaveController : IPause, IQuit
         data.LastPlayTime = TimeService.Now.Ticks;
     }
 
-    private void MapProfileToData(ProfileData data)
+    private void MapDataToProfile(ProfileData data)
     {
         _profile.Bank.CountCoins.Value = data.CountCoins;
         // A new list, so later changes to active effects don't touch the loaded data object.

@@ -24,7 +24,7 @@ public class Score
 	public void StartScore()
 	{
 		_scoreHandler = Current
-			.Delay(TimeSpan.FromSeconds(1 * SetScoreMultiple.Instance.Mult), Scheduler.MainThreadIgnoreTimeScale)
+			.Delay(TimeSpan.FromSeconds(SetScoreMultiple.Instance.Mult), Scheduler.MainThreadIgnoreTimeScale)
 			.Subscribe(_ =>
 			{
 				Current.Value++;

@@ -161,10 +161,9 @@ public class ScrollSelectable : ScrollRect, IClickReciever
 
         // Floors to the slot containing currentPos and returns that slot's center; 0.6 with 4
         // children gives 0.625.
-        float num = (float)Mathf.Floor(currentPos * childCount);
-        float toPos = (num / childCount) + halfElement;
+        float slot = Mathf.Floor(currentPos * childCount);
 
-        return toPos;
+        return (slot / childCount) + halfElement;
     }
 
     private int GetClosestElement()
@@ -173,9 +172,7 @@ public class ScrollSelectable : ScrollRect, IClickReciever
 
         // Index of the slot under the clamped position, so it stays within 0 to childCount minus
         // one.
-        int num = Mathf.FloorToInt(ClampedNormalizedPosition * childCount);
-
-        return num;
+        return Mathf.FloorToInt(ClampedNormalizedPosition * childCount);
     }
 
     public void Recieve(int elementID)

@@ -170,9 +170,8 @@ public partial class SoundController
                 if (Time.realtimeSinceStartup - lastBlast > settings.Blast.Rate)
                 {
                     lastBlast = Time.realtimeSinceStartup;
-                    // Here the enum's default value picks the burn sound and every other context
-                    // the drown sound.
-                    SoundName deathSound = e.deathContext == default(DeathContext) ? SoundName.DeathBurn : SoundName.DeathDrown;
+                    // Ground picks the burn sound and every other context the drown sound.
+                    SoundName deathSound = e.deathContext == DeathContext.Ground ? SoundName.DeathBurn : SoundName.DeathDrown;
                     float volume = GetVolumeByProjectileSize(e.size);
                     float volumeSpread = settings.Blast.VolumeSpread;
                     // Volume is jittered around the size's base by VolumeSpread; base 0.6 with

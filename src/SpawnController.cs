@@ -101,7 +101,7 @@ public class SpawnController
             generationData.Value.GenerationType = GenerationType.Random;
             generationData.Value.BossPackID = -1;
             generationData.Value.ID = i;
-            _bonusController.Spawn(_spawnCoinPositions[UnityEngine.Random.Range(0, _spawnCoinPositions.Length)].position);
+            _bonusController.Spawn(_spawnCoinPositions[Random.Range(0, _spawnCoinPositions.Length)].position);
             var positionTransform = _spawnObjectPositions[Random.Range(0, _spawnObjectPositions.Length)];
             // Rerolls until the position differs from the last one; with fewer than two positions
             // this never ends.
@@ -164,21 +164,18 @@ public class SpawnController
 
     private void SetObjectPositions(Transform objectPositions)
     {
-        var transform = objectPositions;
         // The last child is left out of the obstacle positions.
-        _spawnObjectPositions = new Transform[transform.childCount - 1];
-        for (int i = 0; i < transform.childCount - 1; i++)
+        _spawnObjectPositions = new Transform[objectPositions.childCount - 1];
+        for (int i = 0; i < objectPositions.childCount - 1; i++)
         {
-            var position = transform.GetChild(i);
-            _spawnObjectPositions[i] = position;
+            _spawnObjectPositions[i] = objectPositions.GetChild(i);
         }
 
         _spawnCoinPositions = new Transform[3];
         // Coins and bonuses fall from the three children from the third on.
         for (int i = 2; i < _spawnCoinPositions.Length + 2; i++)
         {
-            var position = transform.GetChild(i);
-            _spawnCoinPositions[i - 2] = position;
+            _spawnCoinPositions[i - 2] = objectPositions.GetChild(i);
         }
     }
 }

@@ -63,7 +63,6 @@ public class Spin
 
 	private void OnSpinCompleted(EventSpinCompleted e)
 	{
-		Slot Slot = Slots[e.SlotID];
-		Slot.UpdateContent();
+		Slots[e.SlotID].UpdateContent();
 	}
 }

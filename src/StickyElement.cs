@@ -17,7 +17,7 @@ public class StickyElement : MonoBehaviour, IPointerClickHandler
         this.reciever = reciever;
     }
 
-    private float scale
+    private float distanceToCenter
     {
         get
         {
@@ -36,7 +36,7 @@ public class StickyElement : MonoBehaviour, IPointerClickHandler
             .Subscribe(_ =>
             {
                 // Scale is 1 minus distance times scaleFactor; 1000 units with 0.0003 gives 0.7.
-                tr.localScale = Vector3.one - Vector3.one * scale * scaleFactor;
+                tr.localScale = Vector3.one - Vector3.one * distanceToCenter * scaleFactor;
             });
     }
 

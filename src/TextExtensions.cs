@@ -15,19 +15,19 @@ public static class TextExtensions
     /// </summary>
     public static void Tween(this TextMeshProUGUI Label, long to, float duration = 0.5f, int chunks = 20)
     {
-        CompositeDisposable tis;
+        CompositeDisposable disposable;
 
         int id = Label.GetHashCode();
 
         if (disposables.ContainsKey(id))
         {
-            tis = disposables[id];
-            tis.Clear();
+            disposable = disposables[id];
+            disposable.Clear();
         }
         else
         {
-            tis = new CompositeDisposable();
-            disposables.Add(id, tis);
+            disposable = new CompositeDisposable();
+            disposables.Add(id, disposable);
         }
 
         long from;
@@ -36,8 +36,7 @@ public static class TextExtensions
 
         long currentValue = from;
 
-        var goal = to;
-        var diff = goal - from;
+        var diff = to - from;
 
         if (diff == 0)
             return;
@@ -64,7 +63,7 @@ public static class TextExtensions
                 currentValue += chunkValue;
                 Label.text = currentValue.ToString();
             })
-            .AddTo(tis);
+            .AddTo(disposable);
 
     }
 

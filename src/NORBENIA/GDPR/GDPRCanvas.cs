@@ -11,9 +11,9 @@ public class GDPRCanvas : MonoBehaviour {
 		get {
 			if (_instance == null)
 			{
-				GameObject oPrefab = GameObject.Instantiate<GameObject>(Resources.Load<GameObject>("GDPRCanvas"));
-				_instance = oPrefab.GetComponent<GDPRCanvas>();
-			    oPrefab.SetActive(false);
+				GameObject canvasObject = GameObject.Instantiate<GameObject>(Resources.Load<GameObject>("GDPRCanvas"));
+				_instance = canvasObject.GetComponent<GDPRCanvas>();
+			    canvasObject.SetActive(false);
             }
 
 			return _instance;
